@@ -655,7 +655,7 @@ public class iosHelper : MonoBehaviour, IStoreListener {
 	private void SubmitScore(int val) {
 		GameCenterManager.ReportScore(val, leaderboardId);
 		//Android Leaderboard
-		GooglePlayManager.Instance.SubmitScore(leaderboardId, val);
+		GooglePlayManager.Instance.SubmitScore(leaderboardId_an, val);
 		challenge_score = val;
 	}
 

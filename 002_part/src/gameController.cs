@@ -174,10 +174,16 @@ public class gameController : MonoBehaviour {
 	
 	public IEnumerator firstStart() {
 		yield return new WaitForSeconds(1);
+		levelContainerObj.SetActive(true);
+		for(int x = 0; x < LevelContainer.Length; x++) {
+			LevelContainer[x].SetActive(x == gameLevel);
+		}
+		startGame();
 	}
 	
 	public IEnumerator hideGameLevel() {	
 		yield return new WaitForSeconds(3);
+		levelContainerObj.SetActive(false);
 	}
 	
 

@@ -50,7 +50,7 @@ public class levelManager : MonoBehaviour {
 		yield return new WaitForSeconds(1);
 		spawnEnemy();
 		// Point spawning starts 3 seconds after the call, 2 seconds after the first enemy.
-		Invoke("spawnPoint",3);
+		Invoke("spawnPoint",2);
 	}
 
 	public void setBallLevel(){

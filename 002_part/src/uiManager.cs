@@ -503,7 +503,7 @@ public class uiManager : MonoBehaviour
 
 	public virtual void openLeaderBoard()
 	{
-		if (currentMenu == "gameover")
+		if (currentMenu == "game_over")
 		{
 			iosHelper.SendMessage("showStageLeaderBoard");
 		}
