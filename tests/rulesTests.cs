@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -118,5 +119,21 @@ public class rulesTests {
 		});
 		s.run("press unlockBall 8");
 		Assert.Contains("ach_balls_9", GameCenterManager.achievements);
+	}
+
+	[Fact]
+	public void theRateDialogAsksOnOnePlatformFirstOnBothAfterRemindAndNoMoreAfterRated(){
+		var s = new session();
+		s.scene.ios.SendMessage("rateGame");
+		Assert.Contains("IOSRateUsPopUp", s.printed);
+		Assert.DoesNotContain("AndroidRateUsPopUp", s.printed);
+		s.run("answer remind");
+		s.scene.ios.SendMessage("rateGame");
+		Assert.Contains("AndroidRateUsPopUp", s.printed);
+		s.run("answer rated");
+		Assert.Equal("rated", PlayerPrefs.GetString("js_rate_option"));
+		int asked = Regex.Matches(s.printed, "RateUsPopUp").Count;
+		s.scene.ios.SendMessage("rateGame");
+		Assert.Equal(asked, Regex.Matches(s.printed, "RateUsPopUp").Count);
 	}
 }

@@ -50,6 +50,8 @@ public class session {
 		return printed;
 	}
 
+	public string printed => output.ToString();
+
 	public GameObject find(string name) => EngineHost.objects.First(o => o.name == name);
 
 	public T get<T>(string name) where T : Component => find(name).GetComponent<T>();

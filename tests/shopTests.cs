@@ -19,12 +19,15 @@ public class shopTests {
 	[Fact]
 	public void aPaidNativeStoreGrantsPointsAdRemovalAndStages(){
 		var s = new session(before: () => IOSInAppPurchaseManager.paid = true);
-		string printed = s.run("press buyItem js_iap_bp_1; press buyItem js_iap_remove_ads; press buyItem js_iap_unlock_stage2; wait 1.1");
+		string printed = s.run("press buyItem js_iap_bp_1; press buyItem js_iap_remove_ads");
 		Assert.Equal(750, s.game.ballpoints);
 		Assert.False(s.ui.adsEnabled);
-		Assert.True(s.find("ui.stageBtns.1.activeInfo").activeSelf);
-		Assert.Equal("YOU HAVE UNLOCKED STAGE 2!", s.text("ui.unlockText"));
-		Assert.Contains("ach_stage2_unlock", GameCenterManager.achievements);
+		for(int stage = 2; stage <= 15; stage++){
+			s.run("press buyItem js_iap_unlock_stage" + stage);
+			Assert.True(s.find("ui.stageBtns." + (stage - 1) + ".activeInfo").activeSelf);
+			Assert.Equal("YOU HAVE UNLOCKED STAGE " + stage + "!", s.text("ui.unlockText"));
+			Assert.Contains("ach_stage" + stage + "_unlock", GameCenterManager.achievements);
+		}
 		Assert.Contains("GameAnalytics business event: EUR 99 Ball Points 750BP Points Shop", printed);
 	}
 

@@ -94,5 +94,8 @@ public class startTests {
 		Assert.Equal(s.game.blob1Array[2], s.get<Image>("game.blob1ClrObj").color);
 		s.run("key left");
 		Assert.Equal(1, s.game.currentClr);
+		s.game.currentClr = 7;
+		s.run("key right");
+		Assert.Equal(0, s.game.currentClr);
 	}
 }
