@@ -33,17 +33,13 @@ namespace UnityEngine
 	{
 		/// <summary>The state last played (the host reads it).</summary>
 		public string state;
-		public bool isPlaying;
 
 		public void Play(string stateName) => Play(stateName, 0, 0);
 
-		public void Play(string stateName, int layer, float normalizedTime)
-		{
-			state = stateName;
-			isPlaying = true;
-		}
+		public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
 
-		public void Stop() => isPlaying = false;
+		// Nothing is animated here; the state last played is kept.
+		public void Stop() { }
 	}
 
 	public class AnimationState
@@ -56,20 +52,16 @@ namespace UnityEngine
 	{
 		/// <summary>The clip last played (the host reads it).</summary>
 		public string state;
-		public bool isPlaying;
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
 		public AnimationState this[string clip] => states.TryGetValue(clip, out var s) ? s : states[clip] = new AnimationState();
 
-		public void Play(string clip)
-		{
-			state = clip;
-			isPlaying = true;
-		}
+		public void Play(string clip) => state = clip;
 
 		public void Rewind(string clip) => this[clip].time = 0;
 
-		public void Stop() => isPlaying = false;
+		// Nothing is animated here; the clip last played is kept.
+		public void Stop() { }
 	}
 
 	public class ParticleSystem : Component
