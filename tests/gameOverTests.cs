@@ -41,6 +41,7 @@ public class gameOverTests {
 	[Fact]
 	public void gameOverScreenSavesTheScoreUnlocksTheNextStageAndCountsUpBallPoints(){
 		var s = new session();
+		s.run("press showStageSelect; wait 0.6; swipe -200; wait 1.1; press goBack; wait 1");
 		s.play();
 		s.collect(10);
 		s.hit();
@@ -49,6 +50,7 @@ public class gameOverTests {
 		Assert.Equal("NEW HIGHSCORE!", s.text("ui.hs_text"));
 		Assert.Equal(10, PlayerPrefs.GetInt("jgb_stage1_highscore"));
 		Assert.Equal(1, PlayerPrefs.GetInt("js_rank_stage1_cod"));
+		Assert.Equal("WORLD RANK:1TH", s.text("ui.introRankText"));
 		Assert.NotNull(GooglePlayManager.Instance.GetLeaderBoard(s.scene.ios.GetComponent<iosHelper>().leaderboardId_an));
 		Assert.Equal("YOU HAVE UNLOCKED STAGE 2!", s.text("ui.unlockText"));
 		Assert.False(s.scene.stageBtns[1].GetComponent<stageUIcontroller>().locked);

@@ -999,7 +999,7 @@ public class uiManager : MonoBehaviour
 			score_text.text = RuntimeServices.op_Addition(string.Empty, score);
 		}
 		iosHelper.SendMessage("SubmitScore", score);
-		((stageUIcontroller)stageBtns[currentStage].GetComponent(typeof(stageUIcontroller))).updateScoreInfo();
+		((stageUIcontroller)stageBtns[selectedStage].GetComponent(typeof(stageUIcontroller))).updateScoreInfo();
 		if (score > highScore)
 		{
 			hs_text.text = "NEW HIGHSCORE!";
