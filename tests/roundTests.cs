@@ -39,6 +39,10 @@ public class roundTests {
 		Assert.True(s.find("game.LevelContainer.1").activeSelf);
 		Assert.False(s.find("game.LevelContainer.0").activeSelf);
 		Assert.Equal(s.level.startPos.position, s.game.playerObject.transform.position);
+		s.run("wait 3.4");
+		s.hit();
+		s.run("wait 5.3; wait 1.6; press goBack; wait 1; press playGame; wait 2.2");
+		Assert.True(s.find("game.levelContainerObj").activeSelf);
 	}
 
 	[Fact]

@@ -183,7 +183,7 @@ public class gameController : MonoBehaviour {
 	
 	public IEnumerator hideGameLevel() {	
 		yield return new WaitForSeconds(3);
-		levelContainerObj.SetActive(false);
+		if(uiControllerObject.GetComponent<uiManager>().currentMenu != "game") levelContainerObj.SetActive(false);
 	}
 	
 
