@@ -115,6 +115,7 @@ public class menuTests {
 			PlayerPrefs.SetString("cb_unlocked_Ball 3", "unlocked");
 			PlayerPrefs.SetString("jgb_locked_stage2", "unlocked");
 			PlayerPrefs.SetInt("jgb_stage2_highscore", 30);
+			PlayerPrefs.SetInt("jgb_stage1_highscore", 2);
 			PlayerPrefs.SetString("jgb_iap_ads_removed", "yes");
 			PlayerPrefs.SetInt("cb_ball_points", 500);
 		});
@@ -122,9 +123,13 @@ public class menuTests {
 		Assert.True(s.find("ui.ballBtns.3.lockedInfo").activeSelf);
 		Assert.True(s.find("ui.stageBtns.1.lockedInfo").activeSelf);
 		Assert.Equal(0, PlayerPrefs.GetInt("jgb_stage2_highscore"));
+		Assert.Equal("00", s.text("ui.introScoreText"));
 		Assert.True(s.ui.adsEnabled);
 		s.run("press resetBallPoints; wait 1.1");
 		Assert.Equal(0, PlayerPrefs.GetInt("cb_ball_points"));
 		Assert.Contains("OpenURL: https://", s.run("press openDaltaVoSite site"));
+		s.gameOver(1);
+		Assert.Equal("NEW HIGHSCORE!", s.text("ui.hs_text"));
+		Assert.Equal(1, PlayerPrefs.GetInt("jgb_stage1_highscore"));
 	}
 }

@@ -1502,6 +1502,8 @@ public class uiManager : MonoBehaviour
 		}
 		PlayerPrefs.SetString("jgb_iap_ads_removed", "no");
 		adsEnabled = true;
+		highScore = 0;
+		setScoreInfo();
 		print("unlocks reset");
 	}
 
