@@ -1,8 +1,9 @@
 // Stand-in for the two billing services the game calls: the engine's purchasing API
 // (UnityEngine.Purchasing) and the native store manager (IOSInAppPurchaseManager). There is no store
 // here: both answer unpaid. The engine's store fails to start, the native store starts with no store,
-// every purchase fails and a restore fails. Only a test's own call sets paid = true; a purchase then
-// reaches the game's granting code. Only the members the game calls.
+// every purchase fails and a restore fails; the native store answers on the next frame. Only a test's
+// own call sets paid = true; a purchase then reaches the game's granting code. Only the members the game
+// calls.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -175,10 +176,11 @@ public class IOSInAppPurchaseManager
 		OnStoreKitInitComplete?.Invoke(new Result(paid));
 	}
 
+	//a store answers later: on the next frame
 	public void BuyProduct(string id)
 	{
-		OnTransactionComplete?.Invoke(new IOSStoreKitResult { ProductIdentifier = id, State = paid ? InAppPurchaseState.Purchased : InAppPurchaseState.Failed });
+		UnityEngine.EngineHost.Schedule(null, 0, () => OnTransactionComplete?.Invoke(new IOSStoreKitResult { ProductIdentifier = id, State = paid ? InAppPurchaseState.Purchased : InAppPurchaseState.Failed }));
 	}
 
-	public void RestorePurchases() => OnRestoreComplete?.Invoke(new IOSStoreKitRestoreResult(paid));
+	public void RestorePurchases() => UnityEngine.EngineHost.Schedule(null, 0, () => OnRestoreComplete?.Invoke(new IOSStoreKitRestoreResult(paid)));
 }
