@@ -109,6 +109,8 @@ public class gameScene {
 
 		//every other reference a script reads gets its own plain object
 		foreach(var script in scripts) fill(script);
+		//the popups the game shows only from its buttons start hidden
+		foreach(var popup in new[] { menus.settingsContainer, menus.unlockPopup, menus.promoPopup }) popup.SetActive(false);
 	}
 
 	void addLevel(int n){

@@ -63,6 +63,7 @@ public class startTests {
 	public void settingsOpenCloseAndAreKeptAcrossStarts(){
 		string prefs = session.newPrefs();
 		var s = new session(prefs);
+		Assert.All(new[] { "ui.settingsContainer", "ui.unlockPopup", "ui.promoPopup" }, popup => Assert.False(s.find(popup).activeSelf));
 		s.run("press openSettings");
 		Assert.True(s.find("ui.settingsContainer").activeSelf);
 		s.run("press changeAudio; press changeParticles; press closeSettings");
