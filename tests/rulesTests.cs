@@ -23,6 +23,14 @@ public class rulesTests {
 		s.collect(1);
 		Assert.Equal(4, s.game.comboMultiplier);
 		Assert.Equal(new[] { "ach_2x_combo", "ach_3x_combo", "ach_4x_combo" }, GameCenterManager.achievements.Where(a => a.EndsWith("_combo")));
+		// a combo broken in the half second before 3x comes stays at 1x
+		s.game.killCombo();
+		s.collect(9);
+		var tenth = s.level.pointObjects.First(p => p.activeSelf && p.GetComponent<bpCollider>().spawned);
+		s.run("enter " + tenth.name + " " + s.ball + "; wait 0.2");
+		s.game.killCombo();
+		s.run("wait 0.5");
+		Assert.Equal(1, s.game.comboMultiplier);
 	}
 
 	[Fact]
@@ -122,14 +130,14 @@ public class rulesTests {
 	}
 
 	[Fact]
-	public void theRateDialogAsksOnOnePlatformFirstOnBothAfterRemindAndNoMoreAfterRated(){
+	public void theRateDialogAsksOnBothPlatformsFirstAndAfterRemindAndNoMoreAfterRated(){
 		var s = new session();
 		s.scene.ios.SendMessage("rateGame");
 		Assert.Contains("IOSRateUsPopUp", s.printed);
-		Assert.DoesNotContain("AndroidRateUsPopUp", s.printed);
+		Assert.Contains("AndroidRateUsPopUp", s.printed);
 		s.run("answer remind");
 		s.scene.ios.SendMessage("rateGame");
-		Assert.Contains("AndroidRateUsPopUp", s.printed);
+		Assert.Equal(4, Regex.Matches(s.printed, "RateUsPopUp").Count);
 		s.run("answer rated");
 		Assert.Equal("rated", PlayerPrefs.GetString("js_rate_option"));
 		int asked = Regex.Matches(s.printed, "RateUsPopUp").Count;

@@ -160,7 +160,7 @@ public class iosHelper : MonoBehaviour, IStoreListener {
 
 	void OnApplicationPause(bool pauseStatus) {
 
-		bool pausing = true;
+		bool pausing = pauseStatus;
 		pauseStatus = pausing;
 
 		if(pausing){
@@ -404,6 +404,9 @@ public class iosHelper : MonoBehaviour, IStoreListener {
 		} else {
 			IOSRateUsPopUp popup = IOSRateUsPopUp.Create("Want more Stages, Balls and other updates?", "Please rate Juggle Struggle to support future updates!");
 			popup.OnComplete += onRatePopUpClose;
+
+			AndroidRateUsPopUp dialog = AndroidRateUsPopUp.Create("Rate Us", rateText, rateUrl);
+			dialog.ActionComplete += OnRatePopUpClose;
 		}
 	}
 

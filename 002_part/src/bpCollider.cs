@@ -91,6 +91,8 @@ public class bpCollider : UnityEngine.MonoBehaviour
 	
  			((UnityEngine.Animator)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.Animator)) as UnityEngine.Animator).Play("hidePoint");
  			((gameController)((UnityEngine.GameObject)gameControllerObject).GetComponent(typeof(gameController)) as gameController).killCombo();
+ 			// Cleared before the hide animation's wait so the expiring point can't be collected.
+ 			spawned = false;
  			// Waits for the hide animation before the level manager resets this slot.
  			yield return(new UnityEngine.WaitForSeconds(0.3f));
  			((levelManager)((UnityEngine.GameObject)levelController).GetComponent(typeof(levelManager)) as levelManager).resetPoint(this.bp_nmb);

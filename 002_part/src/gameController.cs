@@ -326,8 +326,10 @@ public class gameController : MonoBehaviour {
 		if(comboCount == 10) {
 			powerupBottom.GetComponent<Animator>().Play("hidePowerup");
 			// The old powerup gets 0.5 seconds to hide before the new multiplier and sprite
-			// appear; hits in that half second still use the old multiplier.
+			// appear; hits in that half second still use the old multiplier, and a combo broken
+			// in it stays at 1x.
 			yield return new WaitForSeconds(0.5f);
+			if(comboCount < 10) yield break;
 			comboMultiplier = 3;
 			comboParticle.Clear();
 			comboParticle.Play();
@@ -344,6 +346,7 @@ public class gameController : MonoBehaviour {
 		if(comboCount == 20) {
 			powerupBottom.GetComponent<Animator>().Play("hidePowerup");
 			yield return new WaitForSeconds(0.5f);
+			if(comboCount < 20) yield break;
 			comboMultiplier = 4;
 			comboParticle.Clear();
 			comboParticle.Play();
@@ -483,6 +486,7 @@ public class gameController : MonoBehaviour {
 			oldBlob1Clr = blob1ClrObj.color;
 			oldBlob2Clr = blob2ClrObj.color;
 			oldBckClr = bckClrObj.color;
+			tColor = 0;
 		
 			if(clr == 0) {
 				newBlob1Clr = blob1Array[0];

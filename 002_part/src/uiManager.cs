@@ -368,7 +368,7 @@ public class uiManager : MonoBehaviour
             ((Image)unlockBallImage.GetComponent(typeof(Image))).SetNativeSize();
             // These ball ids hide unlockBallObject, in line with the shadowless ids in the ball
             // selection switches.
-            if (image_id == 7 || image_id == 16 || image_id == 17 || image_id == 16 || image_id == 26)
+            if (image_id == 7 || image_id == 16 || image_id == 17 || image_id == 26 || image_id == 28 || image_id == 31)
             {
                 unlockBallObject.SetActive(false);
             }
@@ -807,6 +807,7 @@ public class uiManager : MonoBehaviour
 			setScoreInfo();
 			mainUI.Play("hideHelp");
 			StartCoroutine(showPreviewBall());
+			currentMenu = "home";
 		}
 		else
 		{
