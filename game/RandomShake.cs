@@ -53,12 +53,12 @@ public class RandomShake : UnityEngine.MonoBehaviour
 	
 	 public virtual void enableBlur()
 	{
-		((UnityEngine.Animator)((UnityEngine.Component)cameraBlur).GetComponent(typeof(UnityEngine.Animator)) as UnityEngine.Animator).Play("blurBG");
+		cameraBlur.GetComponent<UnityEngine.Animator>().Play("blurBG");
 	}
 	
 	 public virtual void disableBlur()
 	{
-		((UnityEngine.Animator)((UnityEngine.Component)cameraBlur).GetComponent(typeof(UnityEngine.Animator)) as UnityEngine.Animator).Play("hideBlur");
+		cameraBlur.GetComponent<UnityEngine.Animator>().Play("hideBlur");
 
 	}
 	

@@ -48,7 +48,7 @@ public class ballController : UnityEngine.MonoBehaviour
 		
 		// At or below height 1 the ball counts as grounded, and both jump flags are cleared every
 		// frame.
-		if(!(((UnityEngine.Transform)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.Transform)) as UnityEngine.Transform).position.y > 1))
+		if(!(GetComponent<UnityEngine.Transform>().position.y > 1))
 		{
 			isJumping = false;
 			hasDoubleJumped = false;
@@ -71,12 +71,12 @@ public class ballController : UnityEngine.MonoBehaviour
  	
 	public virtual void jumpPlayer()
 	{
-		((UnityEngine.Transform)this.springAnim.GetComponent(typeof(UnityEngine.Transform)) as UnityEngine.Transform).position = ((UnityEngine.Transform)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.Transform)) as UnityEngine.Transform).position;
-		((UnityEngine.Animator)this.springAnim.GetComponent(typeof(UnityEngine.Animator)) as UnityEngine.Animator).Play("jump", 0, 0);
+		this.springAnim.GetComponent<UnityEngine.Transform>().position = GetComponent<UnityEngine.Transform>().position;
+		this.springAnim.GetComponent<UnityEngine.Animator>().Play("jump", 0, 0);
 		
 		// Particles play only when the shared setting string is exactly "on".
 		if(uiManager.particlesEnabled == "on")
-			((UnityEngine.ParticleSystem)((UnityEngine.Component)this).GetComponent(typeof( UnityEngine.ParticleSystem)) as UnityEngine.ParticleSystem).Play();
+			GetComponent<UnityEngine.ParticleSystem>().Play();
 
 		
 		// Resetting time makes a repeated jump restart the animation from the beginning instead of
@@ -84,13 +84,13 @@ public class ballController : UnityEngine.MonoBehaviour
 		this.jumpAnim["jump"].time = 0;
 		this.jumpAnim.Play("jump");
 		
-		((soundManager)sfx.GetComponent(typeof(soundManager)) as soundManager).playSound(1);
+		sfx.GetComponent<soundManager>().playSound(1);
 
 		// Adds a small random sideways impulse in [-0.25, 0.25] beside the vertical jumpForce, so
 		// jumps are not perfectly straight.
 		var randomX = UnityEngine.Random.Range(-0.25f,0.25f);
 		
-		((UnityEngine.Rigidbody)((UnityEngine.Component)this).GetComponent(typeof( UnityEngine.Rigidbody)) as UnityEngine.Rigidbody).AddForce(randomX, jumpForce, 0, UnityEngine.ForceMode.Impulse);
+		GetComponent<UnityEngine.Rigidbody>().AddForce(randomX, jumpForce, 0, UnityEngine.ForceMode.Impulse);
 
 	}
 	
@@ -101,7 +101,7 @@ public class ballController : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void OnCollisionEnter(UnityEngine.Collision collision)
 	{
-		((soundManager)sfx.GetComponent(typeof(soundManager)) as soundManager).playSound(0);
+		sfx.GetComponent<soundManager>().playSound(0);
 	
 		// Sound 0 has already played for any collision; enemies also get sound 2, deactivate the
 		// ball and end the game.
@@ -109,15 +109,15 @@ public class ballController : UnityEngine.MonoBehaviour
 		{
 			if(uiManager.particlesEnabled == "on")
 			{
-				((UnityEngine.ParticleSystem)killParticle.GetComponent(typeof(UnityEngine.ParticleSystem)) as UnityEngine.ParticleSystem).Clear();
-				((UnityEngine.Transform)killParticle.GetComponent(typeof(UnityEngine.Transform)) as UnityEngine.Transform).position = ((UnityEngine.Transform)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.Transform)) as UnityEngine.Transform).position;
-				((UnityEngine.ParticleSystem)killParticle.GetComponent(typeof(UnityEngine.ParticleSystem)) as UnityEngine.ParticleSystem).Play();
+				killParticle.GetComponent<UnityEngine.ParticleSystem>().Clear();
+				killParticle.GetComponent<UnityEngine.Transform>().position = GetComponent<UnityEngine.Transform>().position;
+				killParticle.GetComponent<UnityEngine.ParticleSystem>().Play();
 			}
 			
-			((soundManager)sfx.GetComponent(typeof(soundManager)) as soundManager).playSound(2);
+			sfx.GetComponent<soundManager>().playSound(2);
 
-			((UnityEngine.Component)this).gameObject.SetActive(false);
-			((gameController)gameControllerObj.GetComponent(typeof(gameController)) as gameController).GameOver();
+			gameObject.SetActive(false);
+			gameControllerObj.GetComponent<gameController>().GameOver();
 		}
 	}
 	
@@ -128,7 +128,7 @@ public class ballController : UnityEngine.MonoBehaviour
 	{
 		// status keeps showError from replaying while the warning is already visible; leaving the
 		// enemy trigger hides it again.
-		if(((UnityEngine.Component)other).gameObject.tag == "enemy" && !status)
+		if(other.gameObject.tag == "enemy" && !status)
 		{
 			
 			errorMC.Play("showError");
@@ -139,7 +139,7 @@ public class ballController : UnityEngine.MonoBehaviour
 	public virtual void OnTriggerExit(UnityEngine.Collider other)
 	{
 		var z = true;
-		if(((UnityEngine.Component)other).gameObject.tag == "enemy" && status == z)
+		if(other.gameObject.tag == "enemy" && status == z)
 		{
 			errorMC.Play("hideError");
 			status = false;

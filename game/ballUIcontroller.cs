@@ -20,8 +20,8 @@ public class ballUIcontroller : UnityEngine.MonoBehaviour
 		
 	public virtual void Start()
 	{
-		// Boo concatenation turns the int into text, e.g. 500 becomes "500".
-		this.unlockprice_text.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, unlockprice);
+		// The price shows as text, e.g. 500 becomes "500".
+		this.unlockprice_text.text = "" + unlockprice;
 		this.ballName_text.text = ballName;
 		
 		setUnlockState();
@@ -36,33 +36,33 @@ public class ballUIcontroller : UnityEngine.MonoBehaviour
 	public virtual void unlockBall()
 	{
 		// The comparison is inclusive, so exactly 500 points unlocks a ball priced 500.
-		if(((gameController)((UnityEngine.GameObject)gameControllerObj).GetComponent(typeof(gameController)) as gameController).ballpoints >= unlockprice)
+		if(gameControllerObj.GetComponent<gameController>().ballpoints >= unlockprice)
 		{
-			StartCoroutine(((uiManager)((UnityEngine.GameObject)uiController).GetComponent(typeof(uiManager)) as uiManager).showUnlock(ballName, ball_id));
-			((uiManager)((UnityEngine.GameObject)uiController).GetComponent(typeof(uiManager)) as uiManager).checkBallUnlocks();
+			StartCoroutine(uiController.GetComponent<uiManager>().showUnlock(ballName, ball_id));
+			uiController.GetComponent<uiManager>().checkBallUnlocks();
 			
 			// Shows the unlocked panel, then records the totals before and after the price, then
 			// deducts. For 800 points and price 500 that is 800, then 300.
 			this.activeInfo.SetActive(true);
 			this.lockedInfo.SetActive(false);
 			
-			((uiManager)((UnityEngine.GameObject)uiController).GetComponent(typeof(uiManager)) as uiManager).oldAlltimeBP = ((gameController)((UnityEngine.GameObject)gameControllerObj).GetComponent(typeof(gameController)) as gameController).ballpoints;
-			((uiManager)((UnityEngine.GameObject)uiController).GetComponent(typeof(uiManager)) as uiManager).allTimeBP = ((gameController)((UnityEngine.GameObject)gameControllerObj).GetComponent(typeof(gameController)) as gameController).ballpoints - unlockprice;
+			uiController.GetComponent<uiManager>().oldAlltimeBP = gameControllerObj.GetComponent<gameController>().ballpoints;
+			uiController.GetComponent<uiManager>().allTimeBP = gameControllerObj.GetComponent<gameController>().ballpoints - unlockprice;
 			
-			((gameController)((UnityEngine.GameObject)gameControllerObj).GetComponent(typeof(gameController)) as gameController).ballpoints = ((gameController)((UnityEngine.GameObject)gameControllerObj).GetComponent(typeof(gameController)) as gameController).ballpoints - unlockprice;
-			((uiManager)((UnityEngine.GameObject)uiController).GetComponent(typeof(uiManager)) as uiManager).updateBallPoints = true;
+			gameControllerObj.GetComponent<gameController>().ballpoints = gameControllerObj.GetComponent<gameController>().ballpoints - unlockprice;
+			uiController.GetComponent<uiManager>().updateBallPoints = true;
 			
-			((uiManager)((UnityEngine.GameObject)uiController).GetComponent(typeof(uiManager)) as uiManager).selectNewBall(ball_id);
+			uiController.GetComponent<uiManager>().selectNewBall(ball_id);
 			// The saved key is built from ballName, not ball_id, so renaming a ball loses its
 			// saved unlock.
-			UnityEngine.PlayerPrefs.SetString(Boo.Lang.Runtime.RuntimeServices.op_Addition("cb_unlocked_", ballName), "unlocked");
+			UnityEngine.PlayerPrefs.SetString("cb_unlocked_" + ballName, "unlocked");
 			
 			// locked clears only after a paid unlock; without enough points the BALLS shop opens
 			// instead.
 			this.locked = false;
 		}
 		else
-			((uiManager)((UnityEngine.GameObject)uiController).GetComponent(typeof(uiManager)) as uiManager).showShop("BALLS");
+			uiController.GetComponent<uiManager>().showShop("BALLS");
 		
 	}
 	

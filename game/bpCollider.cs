@@ -16,17 +16,17 @@ public class bpCollider : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual System.Collections.IEnumerator spawnPoint()
 	{
-		((UnityEngine.Animator)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.Animator)) as UnityEngine.Animator).Play("spawnPoint");
+		GetComponent<UnityEngine.Animator>().Play("spawnPoint");
 		
 		// Starts the disable timer
 		StartCoroutine(startTimer());
 		
-		((soundManager)sfx.GetComponent(typeof(soundManager)) as soundManager).playSound(8);
+		sfx.GetComponent<soundManager>().playSound(8);
 		
 		if(uiManager.particlesEnabled == "on")
 		{
-			((UnityEngine.ParticleSystem)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.ParticleSystem)) as UnityEngine.ParticleSystem).Clear();
-			((UnityEngine.ParticleSystem)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.ParticleSystem)) as UnityEngine.ParticleSystem).Play();
+			GetComponent<UnityEngine.ParticleSystem>().Clear();
+			GetComponent<UnityEngine.ParticleSystem>().Play();
 		}
 		
 		// The point becomes collectable only after the 0.3 s spawn animation, and collected is
@@ -57,12 +57,12 @@ public class bpCollider : UnityEngine.MonoBehaviour
 	public virtual void OnTriggerEnter(UnityEngine.Collider collision)
 	{
 		var z = true;
-		if(((UnityEngine.Component)collision).gameObject.tag == "Player")
+		if(collision.gameObject.tag == "Player")
 		{
 			
 			// Only non-box Player colliders collect the point; a BoxCollider on the player is
 			// ignored.
-			if(!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(((object)collision).GetType(), typeof(UnityEngine.BoxCollider)))
+			if(collision.GetType() != typeof(UnityEngine.BoxCollider))
 			{
 				if(spawned == z)
 				{
@@ -85,17 +85,17 @@ public class bpCollider : UnityEngine.MonoBehaviour
  		{
  			if(uiManager.particlesEnabled == "on")
  			{
- 				((UnityEngine.ParticleSystem)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.ParticleSystem)) as UnityEngine.ParticleSystem).Clear();
- 				((UnityEngine.ParticleSystem)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.ParticleSystem)) as UnityEngine.ParticleSystem).Play();
+ 				GetComponent<UnityEngine.ParticleSystem>().Clear();
+ 				GetComponent<UnityEngine.ParticleSystem>().Play();
  			}
 	
- 			((UnityEngine.Animator)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.Animator)) as UnityEngine.Animator).Play("hidePoint");
- 			((gameController)((UnityEngine.GameObject)gameControllerObject).GetComponent(typeof(gameController)) as gameController).killCombo();
+ 			GetComponent<UnityEngine.Animator>().Play("hidePoint");
+ 			gameControllerObject.GetComponent<gameController>().killCombo();
  			// Cleared before the hide animation's wait so the expiring point can't be collected.
  			spawned = false;
  			// Waits for the hide animation before the level manager resets this slot.
  			yield return(new UnityEngine.WaitForSeconds(0.3f));
- 			((levelManager)((UnityEngine.GameObject)levelController).GetComponent(typeof(levelManager)) as levelManager).resetPoint(this.bp_nmb);
+ 			levelController.GetComponent<levelManager>().resetPoint(this.bp_nmb);
  			spawned = false;
  		}
 		
@@ -109,22 +109,22 @@ public class bpCollider : UnityEngine.MonoBehaviour
  		
  		if(uiManager.particlesEnabled == "on")
  		{
- 			((UnityEngine.ParticleSystem)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.ParticleSystem)) as UnityEngine.ParticleSystem).Clear();
- 			((UnityEngine.ParticleSystem)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.ParticleSystem)) as UnityEngine.ParticleSystem).Play();
+ 			GetComponent<UnityEngine.ParticleSystem>().Clear();
+ 			GetComponent<UnityEngine.ParticleSystem>().Play();
  		}
 		
 
- 		((UnityEngine.Animator)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.Animator)) as UnityEngine.Animator).Play("collectPoint");
+ 		GetComponent<UnityEngine.Animator>().Play("collectPoint");
  		
  		// These coroutines run on this component, so deactivating this object stops them.
- 		StartCoroutine(((gameController)((UnityEngine.GameObject)gameControllerObject).GetComponent(typeof(gameController)) as gameController).increaseScore(((UnityEngine.Transform)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.Transform)) as UnityEngine.Transform).position));
-		StartCoroutine(((gameController)((UnityEngine.GameObject)gameControllerObject).GetComponent(typeof(gameController)) as gameController).increaseCombo());
-		StartCoroutine(((gameController)((UnityEngine.GameObject)gameControllerObject).GetComponent(typeof(gameController)) as gameController).increaseTimer());
+ 		StartCoroutine(gameControllerObject.GetComponent<gameController>().increaseScore(GetComponent<UnityEngine.Transform>().position));
+		StartCoroutine(gameControllerObject.GetComponent<gameController>().increaseCombo());
+		StartCoroutine(gameControllerObject.GetComponent<gameController>().increaseTimer());
 		
 		// Set before the wait so a timer expiring during removal skips hidePoint.
 		collected = true;
 		yield return(new UnityEngine.WaitForSeconds(0.6f));
-		((levelManager)((UnityEngine.GameObject)levelController).GetComponent(typeof(levelManager)) as levelManager).replacePoint(this.bp_nmb);
+		levelController.GetComponent<levelManager>().replacePoint(this.bp_nmb);
 		spawned = false;
  	}
  	

@@ -9,8 +9,8 @@ public class changeRotation : UnityEngine.MonoBehaviour {
 	 public virtual void setSpeedImage(int nmb)
 	{
 		// nmb indexes both levelContainer and sprites, so both need at least nmb+1 entries.
-		objectRotation = (UnityEngine.Transform)levelContainer[nmb].GetComponent(typeof(UnityEngine.Transform));
-		((UnityEngine.Transform)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.Transform))).rotation = objectRotation.rotation;
+		objectRotation = levelContainer[nmb].GetComponent<UnityEngine.Transform>();
+		GetComponent<UnityEngine.Transform>().rotation = objectRotation.rotation;
 		
 		currentImage.sprite = sprites[nmb];
 		
@@ -25,6 +25,6 @@ public class changeRotation : UnityEngine.MonoBehaviour {
 	{
 		var x = true;
 		if(enableRotation == x)
-			((UnityEngine.Transform)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.Transform))).rotation = objectRotation.rotation;
+			GetComponent<UnityEngine.Transform>().rotation = objectRotation.rotation;
 	}
 }

@@ -10,7 +10,7 @@ public int enemyNumber;
 		if(collision.gameObject.tag == "enemy")
 		{
 			UnityEngine.MonoBehaviour.print("delete");
-			((levelManager)((UnityEngine.GameObject)levelController).GetComponent(typeof(levelManager)) as levelManager).removeEnemy(((enemyCollider)collision.gameObject.GetComponent(typeof(enemyCollider)) as enemyCollider).enemyNumber);
+			levelController.GetComponent<levelManager>().removeEnemy(collision.gameObject.GetComponent<enemyCollider>().enemyNumber);
 		}
 	}
 }

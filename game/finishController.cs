@@ -14,24 +14,24 @@ public class finishController : UnityEngine.MonoBehaviour
 		
 		// The object must carry enemyCollider for clearEnemy. Particles appear at the enemy's
 		// position.
-		if(((UnityEngine.Component)collision).gameObject.tag == "enemy")
+		if(collision.gameObject.tag == "enemy")
 		{
 			if(uiManager.particlesEnabled == "on")
 			{
-				((UnityEngine.ParticleSystem)this.finishParticle.GetComponent(typeof(UnityEngine.ParticleSystem)) as UnityEngine.ParticleSystem).Clear();
-				((UnityEngine.Transform)this.finishParticle.GetComponent(typeof(UnityEngine.Transform)) as UnityEngine.Transform).position = ((UnityEngine.Transform)((UnityEngine.Component)collision).gameObject.GetComponent(typeof(UnityEngine.Transform)) as UnityEngine.Transform).position;
-				((UnityEngine.ParticleSystem)this.finishParticle.GetComponent(typeof(UnityEngine.ParticleSystem)) as UnityEngine.ParticleSystem).Play();
+				this.finishParticle.GetComponent<UnityEngine.ParticleSystem>().Clear();
+				this.finishParticle.GetComponent<UnityEngine.Transform>().position = collision.gameObject.GetComponent<UnityEngine.Transform>().position;
+				this.finishParticle.GetComponent<UnityEngine.ParticleSystem>().Play();
 			}
 			
-			((soundManager)sfx.GetComponent(typeof(soundManager)) as soundManager).playSound(2);
+			sfx.GetComponent<soundManager>().playSound(2);
 			
 
-			((levelManager)((UnityEngine.GameObject)levelController).GetComponent(typeof(levelManager)) as levelManager).clearEnemy(((enemyCollider)((UnityEngine.Component)collision).gameObject.GetComponent(typeof(enemyCollider)) as enemyCollider).enemyNumber);
+			levelController.GetComponent<levelManager>().clearEnemy(collision.gameObject.GetComponent<enemyCollider>().enemyNumber);
 
 			// Score uses this finish object's position, not the enemy's. Unlike a pickup, this
 			// adds score and time but no combo.
-			StartCoroutine(((gameController)((UnityEngine.GameObject)gameControllerObj).GetComponent(typeof(gameController)) as gameController).increaseScore(((UnityEngine.Transform)((UnityEngine.GameObject)this.gameObject).GetComponent(typeof(UnityEngine.Transform)) as UnityEngine.Transform).position));
-			StartCoroutine(((gameController)((UnityEngine.GameObject)gameControllerObj).GetComponent(typeof(gameController)) as gameController).increaseTimer());
+			StartCoroutine(gameControllerObj.GetComponent<gameController>().increaseScore(this.gameObject.GetComponent<UnityEngine.Transform>().position));
+			StartCoroutine(gameControllerObj.GetComponent<gameController>().increaseTimer());
 			
 			// The flash plays for every enemy that reaches the finish.
 			this.lightAnim.Play("flash");

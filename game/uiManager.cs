@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.Experimental;
 using UnityEngine.SceneManagement;
@@ -257,9 +256,9 @@ public class uiManager : MonoBehaviour
 
 	public virtual void Start()
 	{
-		// The stored int is compared with an empty string through the runtime equality helper;
-		// when that matches, ball 0 is stored and selected.
-		if (RuntimeServices.EqualityOperator(PlayerPrefs.GetInt("chrasball_ball_nmb"), string.Empty))
+		// The stored int is compared with an empty string; when that matches, ball 0 is stored and
+		// selected.
+		if (PlayerPrefs.GetInt("chrasball_ball_nmb").Equals(string.Empty))
 		{
 			PlayerPrefs.SetInt("chrasball_ball_nmb", 0);
 			selectStartBall(0);
@@ -279,14 +278,14 @@ public class uiManager : MonoBehaviour
 		{
 			cameraObject.orthographicSize = 13f;
 			speedUIObject.localScale = new Vector3(0.71f, 0.71f, 0.71f);
-			((Component)ballContainer).GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 260f);
-			((Component)ballsList).GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -90f);
+			ballContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 260f);
+			ballsList.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, -90f);
 			uiBallContainers[0].GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 150f);
 			uiBallContainers[1].GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 150f);
 			replayBtn.GetComponent<RectTransform>().anchoredPosition = new Vector2(255f, -205f);
 			rewardBtn.GetComponent<RectTransform>().anchoredPosition = new Vector2(-255f, -205f);
-			((Component)gameOverContainer).GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 260f);
-			((Component)stageContainer).GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 245f);
+			gameOverContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 260f);
+			stageContainer.GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 245f);
 			phoneUI.Play("phoneUI");
 		}
 		else
@@ -302,37 +301,37 @@ public class uiManager : MonoBehaviour
 		checkSettings();
 		// Index 0 is always unlocked and counted as well, so ballsUnlocked also grows by one for
 		// it when it is stored as unlocked.
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)ballBtns); x++)
+		for (int x = 0; x < ballBtns.Length; x++)
 		{
-			if (PlayerPrefs.GetString(RuntimeServices.op_Addition("cb_unlocked_", ((ballUIcontroller)ballBtns[x].GetComponent(typeof(ballUIcontroller))).ballName)) == "unlocked")
+			if (PlayerPrefs.GetString("cb_unlocked_" + ballBtns[x].GetComponent<ballUIcontroller>().ballName) == "unlocked")
 			{
-				((ballUIcontroller)ballBtns[x].GetComponent(typeof(ballUIcontroller))).locked = false;
+				ballBtns[x].GetComponent<ballUIcontroller>().locked = false;
 				ballsUnlocked++;
 			}
 			else
 			{
-				((ballUIcontroller)ballBtns[x].GetComponent(typeof(ballUIcontroller))).locked = true;
+				ballBtns[x].GetComponent<ballUIcontroller>().locked = true;
 			}
 			if (x == 0)
 			{
-				((ballUIcontroller)ballBtns[0].GetComponent(typeof(ballUIcontroller))).locked = false;
+				ballBtns[0].GetComponent<ballUIcontroller>().locked = false;
 				ballsUnlocked++;
 			}
-			((ballUIcontroller)ballBtns[x].GetComponent(typeof(ballUIcontroller))).setUnlockState();
+			ballBtns[x].GetComponent<ballUIcontroller>().setUnlockState();
 		}
 		// Stage 0 is skipped and keeps its own lock state; stage keys are numbered from 1, so
 		// index x uses jgb_locked_stage{x+1}.
-		for (int x = 1; x < UnityScript.Lang.Extensions.get_length((Array)stageBtns); x++)
+		for (int x = 1; x < stageBtns.Length; x++)
 		{
-			if (PlayerPrefs.GetString(RuntimeServices.op_Addition("jgb_locked_stage", (object)(x + 1))) == "unlocked")
+			if (PlayerPrefs.GetString("jgb_locked_stage" + (x + 1)) == "unlocked")
 			{
-				((stageUIcontroller)stageBtns[x].GetComponent(typeof(stageUIcontroller))).locked = false;
+				stageBtns[x].GetComponent<stageUIcontroller>().locked = false;
 			}
 			else
 			{
-				((stageUIcontroller)stageBtns[x].GetComponent(typeof(stageUIcontroller))).locked = true;
+				stageBtns[x].GetComponent<stageUIcontroller>().locked = true;
 			}
-			((stageUIcontroller)stageBtns[x].GetComponent(typeof(stageUIcontroller))).setUnlockState();
+			stageBtns[x].GetComponent<stageUIcontroller>().setUnlockState();
 		}
 	}
 
@@ -353,19 +352,19 @@ public class uiManager : MonoBehaviour
             unlockStageImage.sprite = unlockStageSprite[image_id];
             unlockStageImage.SetNativeSize();
             // Stage numbers shown are one-based: image_id 1 shows "STAGE 2".
-            unlockText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("YOU HAVE UNLOCKED STAGE ", (image_id + 1)), "!");
-            ((stageUIcontroller)stageBtns[nextStage_id].GetComponent(typeof(stageUIcontroller))).locked = false;
-            ((stageUIcontroller)stageBtns[nextStage_id].GetComponent(typeof(stageUIcontroller))).unlockStage();
+            unlockText.text = "YOU HAVE UNLOCKED STAGE " + (image_id + 1) + "!";
+            stageBtns[nextStage_id].GetComponent<stageUIcontroller>().locked = false;
+            stageBtns[nextStage_id].GetComponent<stageUIcontroller>().unlockStage();
             yield return new WaitForSeconds(0.5f);
-            ((Animator)unlockPopup.GetComponent(typeof(Animator))).Play("showStagePopup");
-            ((soundManager)sfx.GetComponent(typeof(soundManager))).playSound(9);
+            unlockPopup.GetComponent<Animator>().Play("showStagePopup");
+            sfx.GetComponent<soundManager>().playSound(9);
         }
         else
         {
             unlockBallImage.SetActive(true);
             unlockStageObject.SetActive(false);
-            ((Image)unlockBallImage.GetComponent(typeof(Image))).sprite = unlockBallSprite[image_id];
-            ((Image)unlockBallImage.GetComponent(typeof(Image))).SetNativeSize();
+            unlockBallImage.GetComponent<Image>().sprite = unlockBallSprite[image_id];
+            unlockBallImage.GetComponent<Image>().SetNativeSize();
             // These ball ids hide unlockBallObject, in line with the shadowless ids in the ball
             // selection switches.
             if (image_id == 7 || image_id == 16 || image_id == 17 || image_id == 26 || image_id == 28 || image_id == 31)
@@ -376,9 +375,9 @@ public class uiManager : MonoBehaviour
             {
                 unlockBallObject.SetActive(true);
             }
-            ((soundManager)sfx.GetComponent(typeof(soundManager))).playSound(9);
-            unlockText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("YOU HAVE UNLOCKED THE ", type), "!");
-            ((Animator)unlockPopup.GetComponent(typeof(Animator))).Play("showStagePopup");
+            sfx.GetComponent<soundManager>().playSound(9);
+            unlockText.text = "YOU HAVE UNLOCKED THE " + type + "!";
+            unlockPopup.GetComponent<Animator>().Play("showStagePopup");
         }
     }
 
@@ -392,9 +391,9 @@ public class uiManager : MonoBehaviour
 		unlockStageObject.SetActive(true);
 		unlockStageImage.sprite = unlockStageSprite[image_id];
 		unlockStageImage.SetNativeSize();
-		unlockText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("YOU HAVE UNLOCKED STAGE ", (image_id + 1)), "!");
-		((Animator)unlockPopup.GetComponent(typeof(Animator))).Play("showStagePopup");
-		((soundManager)sfx.GetComponent(typeof(soundManager))).playSound(9);
+		unlockText.text = "YOU HAVE UNLOCKED STAGE " + (image_id + 1) + "!";
+		unlockPopup.GetComponent<Animator>().Play("showStagePopup");
+		sfx.GetComponent<soundManager>().playSound(9);
 	}
 
 	public virtual void checkBallUnlocks()
@@ -429,12 +428,12 @@ public class uiManager : MonoBehaviour
 		{
 			bp_Title.text = "NOT ENOUGH POINTS!";
 		}
-		((Animator)unlockPopup.GetComponent(typeof(Animator))).Play("showStagePopup");
+		unlockPopup.GetComponent<Animator>().Play("showStagePopup");
 	}
 
 	public virtual void hideUnlock()
 	{
-		((Animator)unlockPopup.GetComponent(typeof(Animator))).Play("hideStagePopup");
+		unlockPopup.GetComponent<Animator>().Play("hideStagePopup");
 		// The popup is deactivated 0.5 s later so the hide animation can play first.
 		StartCoroutine(disableUnlock());
 	}
@@ -466,9 +465,9 @@ public class uiManager : MonoBehaviour
 		closeSettings();
 		currentMenu = "stages";
 		uiBlockTransform = swipePanels[0];
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)stageBtns); x++)
+		for (int x = 0; x < stageBtns.Length; x++)
 		{
-			((stageUIcontroller)stageBtns[x].GetComponent(typeof(stageUIcontroller))).updateScoreInfo();
+			stageBtns[x].GetComponent<stageUIcontroller>().updateScoreInfo();
 		}
 		StartCoroutine(hidePreview());
 		changePage();
@@ -519,34 +518,34 @@ public class uiManager : MonoBehaviour
 	/// </summary>
 	public virtual void selectNewBall(int nmb)
 	{
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)previewBallContainer); x++)
+		for (int x = 0; x < previewBallContainer.Length; x++)
 		{
 			previewBallContainer[x].SetActive(false);
 			gameBallContainer[x].SetActive(false);
 		}
 		previewBall = previewBallContainer[nmb];
-		((gameController)gameControllerObject.GetComponent(typeof(gameController))).playerObject = gameBallContainer[nmb];
+		gameControllerObject.GetComponent<gameController>().playerObject = gameBallContainer[nmb];
 		ballSpriteBtn.sprite = ballSprites[nmb];
 		ballSpriteBtn.SetNativeSize();
 		PlayerPrefs.SetInt("chrasball_ball_nmb", nmb);
-		recordObj.SendMessage("setBallname", ((ballUIcontroller)ballBtns[nmb].GetComponent(typeof(ballUIcontroller))).ballName);
-		iosHelper.SendMessage("trackUnlockBall", ((ballUIcontroller)ballBtns[nmb].GetComponent(typeof(ballUIcontroller))).ballName);
+		recordObj.SendMessage("setBallname", ballBtns[nmb].GetComponent<ballUIcontroller>().ballName);
+		iosHelper.SendMessage("trackUnlockBall", ballBtns[nmb].GetComponent<ballUIcontroller>().ballName);
 		selectBallUI(nmb);
 	}
 
 	public virtual void selectBallUI(int nmb)
 	{
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)ballBtns); x++)
+		for (int x = 0; x < ballBtns.Length; x++)
 		{
-			((ballUIcontroller)ballBtns[x].GetComponent(typeof(ballUIcontroller))).selectBall.sprite = selectBallSprites[0];
+			ballBtns[x].GetComponent<ballUIcontroller>().selectBall.sprite = selectBallSprites[0];
 		}
-		((ballUIcontroller)defaultBallBtn.GetComponent(typeof(ballUIcontroller))).selectBall.sprite = selectBallSprites[0];
-		((ballUIcontroller)ballBtns[nmb].GetComponent(typeof(ballUIcontroller))).selectBall.sprite = selectBallSprites[1];
+		defaultBallBtn.GetComponent<ballUIcontroller>().selectBall.sprite = selectBallSprites[0];
+		ballBtns[nmb].GetComponent<ballUIcontroller>().selectBall.sprite = selectBallSprites[1];
 	}
 
 	public virtual void selectStartBall(int nmb)
 	{
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)previewBallContainer); x++)
+		for (int x = 0; x < previewBallContainer.Length; x++)
 		{
 			previewBallContainer[x].SetActive(false);
 			gameBallContainer[x].SetActive(false);
@@ -556,20 +555,20 @@ public class uiManager : MonoBehaviour
 		if (nmb != 0)
 		{
 			selectBallUI(nmb);
-			recordObj.SendMessage("setBallname", ((ballUIcontroller)ballBtns[nmb].GetComponent(typeof(ballUIcontroller))).ballName);
+			recordObj.SendMessage("setBallname", ballBtns[nmb].GetComponent<ballUIcontroller>().ballName);
 		}
 		else
 		{
-			for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)ballBtns); x++)
+			for (int x = 0; x < ballBtns.Length; x++)
 			{
-				((ballUIcontroller)ballBtns[x].GetComponent(typeof(ballUIcontroller))).selectBall.sprite = selectBallSprites[0];
+				ballBtns[x].GetComponent<ballUIcontroller>().selectBall.sprite = selectBallSprites[0];
 			}
-			((ballUIcontroller)defaultBallBtn.GetComponent(typeof(ballUIcontroller))).selectBall.sprite = selectBallSprites[1];
+			defaultBallBtn.GetComponent<ballUIcontroller>().selectBall.sprite = selectBallSprites[1];
 			recordObj.SendMessage("setBallname", "Default Ball");
 		}
 		previewBall = previewBallContainer[nmb];
-		((gameController)gameControllerObject.GetComponent(typeof(gameController))).playerObject = gameBallContainer[nmb];
-		killParticle.startColor = ((ballUIcontroller)ballBtns[nmb].GetComponent(typeof(ballUIcontroller))).partColor1;
+		gameControllerObject.GetComponent<gameController>().playerObject = gameBallContainer[nmb];
+		killParticle.startColor = ballBtns[nmb].GetComponent<ballUIcontroller>().partColor1;
 		ballSpriteBtn.sprite = ballSprites[nmb];
 		ballSpriteBtn.SetNativeSize();
 		switch (nmb)
@@ -593,25 +592,25 @@ public class uiManager : MonoBehaviour
 		PlayerPrefs.SetInt("chrasball_ball_nmb", nmb);
 		previewBall.SetActive(true);
 		previewBallActive = true;
-		((previewBallController)previewBall.GetComponent(typeof(previewBallController))).resetPreviewBall();
+		previewBall.GetComponent<previewBallController>().resetPreviewBall();
 	}
 
 	public virtual void selectDefaultBall(int nmb)
 	{
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)previewBallContainer); x++)
+		for (int x = 0; x < previewBallContainer.Length; x++)
 		{
 			previewBallContainer[x].SetActive(false);
 			gameBallContainer[x].SetActive(false);
 		}
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)ballBtns); x++)
+		for (int x = 0; x < ballBtns.Length; x++)
 		{
-			((ballUIcontroller)ballBtns[x].GetComponent(typeof(ballUIcontroller))).selectBall.sprite = selectBallSprites[0];
+			ballBtns[x].GetComponent<ballUIcontroller>().selectBall.sprite = selectBallSprites[0];
 		}
-		((ballUIcontroller)defaultBallBtn.GetComponent(typeof(ballUIcontroller))).selectBall.sprite = selectBallSprites[1];
+		defaultBallBtn.GetComponent<ballUIcontroller>().selectBall.sprite = selectBallSprites[1];
 		previewBall = previewBallContainer[nmb];
-		((gameController)gameControllerObject.GetComponent(typeof(gameController))).playerObject = gameBallContainer[nmb];
+		gameControllerObject.GetComponent<gameController>().playerObject = gameBallContainer[nmb];
 		ballSpriteBtn.sprite = ballSprites[nmb];
-		killParticle.startColor = ((ballUIcontroller)ballBtns[nmb].GetComponent(typeof(ballUIcontroller))).partColor1;
+		killParticle.startColor = ballBtns[nmb].GetComponent<ballUIcontroller>().partColor1;
 		ballSpriteBtn.SetNativeSize();
 		switch (nmb)
 		{
@@ -642,16 +641,16 @@ public class uiManager : MonoBehaviour
 	/// </summary>
 	public virtual void selectBall(int nmb)
 	{
-		if (!((ballUIcontroller)ballBtns[nmb].GetComponent(typeof(ballUIcontroller))).locked)
+		if (!ballBtns[nmb].GetComponent<ballUIcontroller>().locked)
 		{
-			for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)previewBallContainer); x++)
+			for (int x = 0; x < previewBallContainer.Length; x++)
 			{
 				previewBallContainer[x].SetActive(false);
 				gameBallContainer[x].SetActive(false);
 			}
 			selectBallUI(nmb);
 			previewBall = previewBallContainer[nmb];
-			((gameController)gameControllerObject.GetComponent(typeof(gameController))).playerObject = gameBallContainer[nmb];
+			gameControllerObject.GetComponent<gameController>().playerObject = gameBallContainer[nmb];
 			ballSpriteBtn.sprite = ballSprites[nmb];
 			ballSpriteBtn.SetNativeSize();
 			switch (nmb)
@@ -672,14 +671,14 @@ public class uiManager : MonoBehaviour
 						break;
 					}
 			}
-			for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)ballBtns); x++)
+			for (int x = 0; x < ballBtns.Length; x++)
 			{
-				((ballUIcontroller)ballBtns[x].GetComponent(typeof(ballUIcontroller))).selectBall.sprite = selectBallSprites[0];
+				ballBtns[x].GetComponent<ballUIcontroller>().selectBall.sprite = selectBallSprites[0];
 			}
-			((ballUIcontroller)ballBtns[nmb].GetComponent(typeof(ballUIcontroller))).selectBall.sprite = selectBallSprites[1];
+			ballBtns[nmb].GetComponent<ballUIcontroller>().selectBall.sprite = selectBallSprites[1];
 			PlayerPrefs.SetInt("chrasball_ball_nmb", nmb);
-			recordObj.SendMessage("setBallname", ((ballUIcontroller)ballBtns[nmb].GetComponent(typeof(ballUIcontroller))).ballName);
-			killParticle.startColor = ((ballUIcontroller)ballBtns[nmb].GetComponent(typeof(ballUIcontroller))).partColor1;
+			recordObj.SendMessage("setBallname", ballBtns[nmb].GetComponent<ballUIcontroller>().ballName);
+			killParticle.startColor = ballBtns[nmb].GetComponent<ballUIcontroller>().partColor1;
 			goBack();
 		}
 	}
@@ -688,18 +687,18 @@ public class uiManager : MonoBehaviour
 	{
 		int selectedStage = PlayerPrefs.GetInt("jgb_selected_stage");
 		// Zero and negative stored values fall back to stage 0.
-		if (RuntimeServices.EqualityOperator(selectedStage, string.Empty) || selectedStage <= 0)
+		if (selectedStage.Equals(string.Empty) || selectedStage <= 0)
 		{
 			selectedStage = 0;
 		}
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)previewStageContainer); x++)
+		for (int x = 0; x < previewStageContainer.Length; x++)
 		{
 			previewStageContainer[x].SetActive(false);
 		}
 		// With no next stage, targetScore is set very high so no score unlocks anything.
-		if ((selectedStage + 1) < UnityScript.Lang.Extensions.get_length((Array)stageBtns))
+		if ((selectedStage + 1) < stageBtns.Length)
 		{
-			targetScore = ((stageUIcontroller)stageBtns[selectedStage + 1].GetComponent(typeof(stageUIcontroller))).unlockScore;
+			targetScore = stageBtns[selectedStage + 1].GetComponent<stageUIcontroller>().unlockScore;
 			nextStage_id = selectedStage + 1;
 		}
 		else
@@ -709,18 +708,18 @@ public class uiManager : MonoBehaviour
 		stageSpriteBtn.sprite = stageSprites[selectedStage];
 		stageSpriteBtn.SetNativeSize();
 		this.selectedStage = selectedStage;
-		highScore = PlayerPrefs.GetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("jgb_stage", (selectedStage + 1)), "_highscore"));
+		highScore = PlayerPrefs.GetInt("jgb_stage" + (selectedStage + 1) + "_highscore");
 		setScoreInfo();
-		levelName = ((stageUIcontroller)stageBtns[selectedStage].GetComponent(typeof(stageUIcontroller))).stageName;
-		iosHelper.SendMessage("setStage", ((stageUIcontroller)stageBtns[selectedStage].GetComponent(typeof(stageUIcontroller))).stageNmb);
+		levelName = stageBtns[selectedStage].GetComponent<stageUIcontroller>().stageName;
+		iosHelper.SendMessage("setStage", stageBtns[selectedStage].GetComponent<stageUIcontroller>().stageNmb);
 		changePage();
 		previewStageContainer[selectedStage].SetActive(true);
-		((gameController)gameControllerObject.GetComponent(typeof(gameController))).gameLevel = selectedStage;
+		gameControllerObject.GetComponent<gameController>().gameLevel = selectedStage;
 	}
 
 	public virtual void selectStage(int nmb)
 	{
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)previewStageContainer); x++)
+		for (int x = 0; x < previewStageContainer.Length; x++)
 		{
 			previewStageContainer[x].SetActive(false);
 		}
@@ -728,11 +727,11 @@ public class uiManager : MonoBehaviour
 		stageSpriteBtn.sprite = stageSprites[nmb];
 		stageSpriteBtn.SetNativeSize();
 		selectedStage = nmb;
-		((gameController)gameControllerObject.GetComponent(typeof(gameController))).gameLevel = nmb;
-		highScore = ((stageUIcontroller)stageBtns[nmb].GetComponent(typeof(stageUIcontroller))).highscore;
-		if ((nmb + 1) < UnityScript.Lang.Extensions.get_length((Array)stageBtns))
+		gameControllerObject.GetComponent<gameController>().gameLevel = nmb;
+		highScore = stageBtns[nmb].GetComponent<stageUIcontroller>().highscore;
+		if ((nmb + 1) < stageBtns.Length)
 		{
-			targetScore = ((stageUIcontroller)stageBtns[nmb + 1].GetComponent(typeof(stageUIcontroller))).unlockScore;
+			targetScore = stageBtns[nmb + 1].GetComponent<stageUIcontroller>().unlockScore;
 			nextStage_id = nmb + 1;
 		}
 		else
@@ -740,8 +739,8 @@ public class uiManager : MonoBehaviour
 			targetScore = 99999999;
 		}
 		setScoreInfo();
-		levelName = ((stageUIcontroller)stageBtns[nmb].GetComponent(typeof(stageUIcontroller))).stageName;
-		iosHelper.SendMessage("setStage", ((stageUIcontroller)stageBtns[nmb].GetComponent(typeof(stageUIcontroller))).stageNmb);
+		levelName = stageBtns[nmb].GetComponent<stageUIcontroller>().stageName;
+		iosHelper.SendMessage("setStage", stageBtns[nmb].GetComponent<stageUIcontroller>().stageNmb);
 		PlayerPrefs.SetInt("jgb_selected_stage", nmb);
 		changePage();
 		goBack();
@@ -752,19 +751,19 @@ public class uiManager : MonoBehaviour
 		// Scores below 10 get a leading zero, e.g. 7 shows "07".
 		if (highScore < 10)
 		{
-			introScoreText.text = RuntimeServices.op_Addition("0", highScore);
+			introScoreText.text = "0" + highScore;
 		}
 		else
 		{
-			introScoreText.text = RuntimeServices.op_Addition(string.Empty, highScore);
+			introScoreText.text = "" + highScore;
 		}
-		if (((stageUIcontroller)stageBtns[selectedStage].GetComponent(typeof(stageUIcontroller))).worldrank <= 0)
+		if (stageBtns[selectedStage].GetComponent<stageUIcontroller>().worldrank <= 0)
 		{
 			introRankText.text = "NOT RANKED YET";
 		}
 		else
 		{
-			introRankText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("WORLD RANK:", ((stageUIcontroller)stageBtns[selectedStage].GetComponent(typeof(stageUIcontroller))).worldrank), "TH");
+			introRankText.text = "WORLD RANK:" + stageBtns[selectedStage].GetComponent<stageUIcontroller>().worldrank + "TH";
 		}
 	}
 
@@ -773,7 +772,7 @@ public class uiManager : MonoBehaviour
 		allowSwipe = false;
 		backBtn.SetActive(false);
 		closeSettings();
-		print(RuntimeServices.op_Addition("go back: ", currentMenu));
+		print("go back: " + currentMenu);
 		if (currentMenu == "balls")
 		{
 			mainUI.Play("balls_goHome");
@@ -792,8 +791,8 @@ public class uiManager : MonoBehaviour
 		}
 		else if (currentMenu == "game_over")
 		{
-			((RandomShake)((Component)cameraObject).GetComponent(typeof(RandomShake))).disableBlur();
-			StartCoroutine(((gameController)gameControllerObject.GetComponent(typeof(gameController))).hideGameLevel());
+			cameraObject.GetComponent<RandomShake>().disableBlur();
+			StartCoroutine(gameControllerObject.GetComponent<gameController>().hideGameLevel());
 			currentMenu = "home";
 			// The play count rises on every return home from game over; goHome asks for a rating
 			// when it reaches 4 and then resets it.
@@ -803,7 +802,7 @@ public class uiManager : MonoBehaviour
 		}
 		else if (currentMenu == "help")
 		{
-			((RandomShake)((Component)cameraObject).GetComponent(typeof(RandomShake))).disableBlur();
+			cameraObject.GetComponent<RandomShake>().disableBlur();
 			setScoreInfo();
 			mainUI.Play("hideHelp");
 			StartCoroutine(showPreviewBall());
@@ -842,13 +841,13 @@ public class uiManager : MonoBehaviour
 	{
 		currentMenu = "game";
 		fglController.SendMessage("resetReward");
-		((previewBallController)previewBall.GetComponent(typeof(previewBallController))).killBall();
+		previewBall.GetComponent<previewBallController>().killBall();
 		previewBall.SetActive(false);
 		closeSettings();
 		previewUI.Play("hidePreview");
 		mainUI.Play("playGame");
 		recordObj.SendMessage("startRecord", levelName);
-		StartCoroutine(((gameController)gameControllerObject.GetComponent(typeof(gameController))).firstStart());
+		StartCoroutine(gameControllerObject.GetComponent<gameController>().firstStart());
 		StartCoroutine(hidePreviewStage());
 		StartCoroutine(hideUI());
 	}
@@ -856,7 +855,7 @@ public class uiManager : MonoBehaviour
 	public virtual IEnumerator hidePreviewStage()
 	{
 		yield return new WaitForSeconds(0.5f);
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)previewStageContainer); x++)
+		for (int x = 0; x < previewStageContainer.Length; x++)
 		{
 			previewStageContainer[x].SetActive(false);
 		}
@@ -878,14 +877,14 @@ public class uiManager : MonoBehaviour
 		recordObj.SendMessage("startRecord", levelName);
 		closeSettings();
 		hideGameOver();
-		((gameController)gameControllerObject.GetComponent(typeof(gameController))).startGame();
+		gameControllerObject.GetComponent<gameController>().startGame();
 		StartCoroutine(hideUI());
 	}
 
 	public virtual IEnumerator showPreviewBall()
 	{
 		yield return new WaitForSeconds(0.5f);
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)previewStageContainer); x++)
+		for (int x = 0; x < previewStageContainer.Length; x++)
 		{
 			previewStageContainer[x].SetActive(false);
 		}
@@ -897,12 +896,12 @@ public class uiManager : MonoBehaviour
 		previewBall.SetActive(true);
 		if (particlesEnabled == "on")
 		{
-			((ParticleSystem)spawnParticle.GetComponent(typeof(ParticleSystem))).Clear();
-			((Transform)spawnParticle.GetComponent(typeof(Transform))).position = ((Transform)previewBall.GetComponent(typeof(Transform))).position;
-			((ParticleSystem)spawnParticle.GetComponent(typeof(ParticleSystem))).Play();
+			spawnParticle.GetComponent<ParticleSystem>().Clear();
+			spawnParticle.GetComponent<Transform>().position = previewBall.GetComponent<Transform>().position;
+			spawnParticle.GetComponent<ParticleSystem>().Play();
 		}
 		previewBallActive = true;
-		((previewBallController)previewBall.GetComponent(typeof(previewBallController))).resetPreviewBall();
+		previewBall.GetComponent<previewBallController>().resetPreviewBall();
 	}
 
     public virtual void showContinue(int score)
@@ -912,7 +911,7 @@ public class uiManager : MonoBehaviour
         mainUI.Play("showBP");
         temp_score = score;
         continue_blocker.SetActive(false);
-        ((RandomShake)((Component)cameraObject).GetComponent(typeof(RandomShake))).enableBlur();
+        cameraObject.GetComponent<RandomShake>().enableBlur();
         continue_popup.Play("show");
         timer_anim.Play("start", 1, 0f);
         // The offer closes by itself after 5.25 s unless an ad or points choice cancels this
@@ -931,16 +930,16 @@ public class uiManager : MonoBehaviour
 	public virtual void spendCoinsAd()
 	{
 		// A continue costs 50 points; below that only an error animation plays.
-		if (((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints >= 50)
+		if (gameControllerObject.GetComponent<gameController>().ballpoints >= 50)
 		{
 			timer_anim.Stop();
 			CancelInvoke("hideContinue");
 			continue_blocker.SetActive(true);
 			// The old and new totals are set before ballpoints is lowered, so Update counts the
 			// label down from the old value.
-			oldAlltimeBP = ((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints;
-			allTimeBP = ((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints + -50;
-			((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints = ((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints + -50;
+			oldAlltimeBP = gameControllerObject.GetComponent<gameController>().ballpoints;
+			allTimeBP = gameControllerObject.GetComponent<gameController>().ballpoints - 50;
+			gameControllerObject.GetComponent<gameController>().ballpoints = gameControllerObject.GetComponent<gameController>().ballpoints - 50;
 			updateBallPoints = true;
 			continue_bp = true;
 			resumeGame();
@@ -961,8 +960,8 @@ public class uiManager : MonoBehaviour
 		currentMenu = "game";
 		continue_popup.Play("hide");
 		mainUI.Play("hideBP");
-		((RandomShake)((Component)cameraObject).GetComponent(typeof(RandomShake))).disableBlur();
-		StartCoroutine(((gameController)gameControllerObject.GetComponent(typeof(gameController))).spawnContinueBall());
+		cameraObject.GetComponent<RandomShake>().disableBlur();
+		StartCoroutine(gameControllerObject.GetComponent<gameController>().spawnContinueBall());
 		StartCoroutine(hideGOUI());
 	}
 
@@ -993,66 +992,66 @@ public class uiManager : MonoBehaviour
 		currentMenu = "game_over";
 		if (score < 10)
 		{
-			score_text.text = RuntimeServices.op_Addition("0", score);
+			score_text.text = "0" + score;
 		}
 		else
 		{
-			score_text.text = RuntimeServices.op_Addition(string.Empty, score);
+			score_text.text = "" + score;
 		}
 		iosHelper.SendMessage("SubmitScore", score);
-		((stageUIcontroller)stageBtns[selectedStage].GetComponent(typeof(stageUIcontroller))).updateScoreInfo();
+		stageBtns[selectedStage].GetComponent<stageUIcontroller>().updateScoreInfo();
 		if (score > highScore)
 		{
 			hs_text.text = "NEW HIGHSCORE!";
 			highScore = score;
 			// The key uses selectedStage + 1, so stage index 0 is stored under
 			// jgb_stage1_highscore.
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("jgb_stage", (selectedStage + 1)), "_highscore"), score);
+			PlayerPrefs.SetInt("jgb_stage" + (selectedStage + 1) + "_highscore", score);
 		}
 		else
 		{
-			hs_text.text = RuntimeServices.op_Addition("HIGHSCORE:", highScore);
+			hs_text.text = "HIGHSCORE:" + highScore;
 		}
 		// The unlock path depends on nextStage_id, which keeps its previous value when the last
 		// stage is selected, because selectStage and selectStartStage set it only while a next
 		// stage exists.
-		if (((stageUIcontroller)stageBtns[nextStage_id].GetComponent(typeof(stageUIcontroller))).locked)
+		if (stageBtns[nextStage_id].GetComponent<stageUIcontroller>().locked)
 		{
 			if (score >= targetScore)
 			{
-				if (((stageUIcontroller)stageBtns[nextStage_id].GetComponent(typeof(stageUIcontroller))).locked)
+				if (stageBtns[nextStage_id].GetComponent<stageUIcontroller>().locked)
 				{
 					StartCoroutine(showUnlock("Stage", nextStage_id));
 				}
 				targetTextObj.SetActive(false);
-				Vector2 bpPosition = ((RectTransform)bpObject.GetComponent(typeof(RectTransform))).anchoredPosition;
+				Vector2 bpPosition = bpObject.GetComponent<RectTransform>().anchoredPosition;
 				bpPosition.y = -1150f;
-				((RectTransform)bpObject.GetComponent(typeof(RectTransform))).anchoredPosition = bpPosition;
+				bpObject.GetComponent<RectTransform>().anchoredPosition = bpPosition;
 			}
 			else if (targetScore != 99999999)
 			{
 				targetTextObj.SetActive(true);
 				// Example: targetScore 40 and score 25 gives "SCORE 15 MORE POINTS TO UNLOCK THE
 				// NEXT STAGE".
-				targetText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("SCORE <COLOR=#FFFFFF>", targetScore - score), "</COLOR> MORE POINTS TO UNLOCK THE NEXT STAGE");
-				Vector2 bpPosition = ((RectTransform)bpObject.GetComponent(typeof(RectTransform))).anchoredPosition;
+				targetText.text = "SCORE <COLOR=#FFFFFF>" + (targetScore - score) + "</COLOR> MORE POINTS TO UNLOCK THE NEXT STAGE";
+				Vector2 bpPosition = bpObject.GetComponent<RectTransform>().anchoredPosition;
 				bpPosition.y = -140f;
-				((RectTransform)bpObject.GetComponent(typeof(RectTransform))).anchoredPosition = bpPosition;
+				bpObject.GetComponent<RectTransform>().anchoredPosition = bpPosition;
 			}
 			else
 			{
 				targetTextObj.SetActive(false);
-				Vector2 bpPosition = ((RectTransform)bpObject.GetComponent(typeof(RectTransform))).anchoredPosition;
+				Vector2 bpPosition = bpObject.GetComponent<RectTransform>().anchoredPosition;
 				bpPosition.y = -1150f;
-				((RectTransform)bpObject.GetComponent(typeof(RectTransform))).anchoredPosition = bpPosition;
+				bpObject.GetComponent<RectTransform>().anchoredPosition = bpPosition;
 			}
 		}
 		else
 		{
 			targetTextObj.SetActive(false);
-			Vector2 bpPosition = ((RectTransform)bpObject.GetComponent(typeof(RectTransform))).anchoredPosition;
+			Vector2 bpPosition = bpObject.GetComponent<RectTransform>().anchoredPosition;
 			bpPosition.y = -115f;
-			((RectTransform)bpObject.GetComponent(typeof(RectTransform))).anchoredPosition = bpPosition;
+			bpObject.GetComponent<RectTransform>().anchoredPosition = bpPosition;
 		}
 		setScoreInfo();
 		// Every threshold at or below the score is submitted, so a score of 130 sends the 125,
@@ -1077,27 +1076,27 @@ public class uiManager : MonoBehaviour
 		{
 			iosHelper.SendMessage("SubmitAchievement", "ach_hs_50");
 		}
-		((RandomShake)((Component)cameraObject).GetComponent(typeof(RandomShake))).shakeCam();
+		cameraObject.GetComponent<RandomShake>().shakeCam();
 		yield return new WaitForSeconds(0.5f);
-		((RandomShake)((Component)cameraObject).GetComponent(typeof(RandomShake))).enableBlur();
+		cameraObject.GetComponent<RandomShake>().enableBlur();
 		// Small gains of five points or fewer are applied at once without the count-up animation;
 		// larger ones set updateBallPoints and are animated by Update.
-		if (((gameController)gameControllerObject.GetComponent(typeof(gameController))).gameBallPoints <= 5)
+		if (gameControllerObject.GetComponent<gameController>().gameBallPoints <= 5)
 		{
-			newBallPoints = ((gameController)gameControllerObject.GetComponent(typeof(gameController))).gameBallPoints;
-			((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints = ((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints + newBallPoints;
-			ballPointsText.text = RuntimeServices.op_Addition("+", newBallPoints);
-			((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballPointsText.text = RuntimeServices.op_Addition(((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints, "<color=#FFFFFF90>BP</color>");
-			((gameController)gameControllerObject.GetComponent(typeof(gameController))).setBallPoints();
+			newBallPoints = gameControllerObject.GetComponent<gameController>().gameBallPoints;
+			gameControllerObject.GetComponent<gameController>().ballpoints = gameControllerObject.GetComponent<gameController>().ballpoints + newBallPoints;
+			ballPointsText.text = "+" + newBallPoints;
+			gameControllerObject.GetComponent<gameController>().ballPointsText.text = gameControllerObject.GetComponent<gameController>().ballpoints + "<color=#FFFFFF90>BP</color>";
+			gameControllerObject.GetComponent<gameController>().setBallPoints();
 		}
 		else
 		{
 			// The total shown during the count-up runs from oldAlltimeBP to allTimeBP, so both
 			// must be captured before ballpoints is raised on the next line.
-			oldAlltimeBP = ((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints;
-			allTimeBP = ((gameController)gameControllerObject.GetComponent(typeof(gameController))).gameBallPoints + oldAlltimeBP;
-			newBallPoints = ((gameController)gameControllerObject.GetComponent(typeof(gameController))).gameBallPoints;
-			((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints = ((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints + newBallPoints;
+			oldAlltimeBP = gameControllerObject.GetComponent<gameController>().ballpoints;
+			allTimeBP = gameControllerObject.GetComponent<gameController>().gameBallPoints + oldAlltimeBP;
+			newBallPoints = gameControllerObject.GetComponent<gameController>().gameBallPoints;
+			gameControllerObject.GetComponent<gameController>().ballpoints = gameControllerObject.GetComponent<gameController>().ballpoints + newBallPoints;
 			updateBallPoints = true;
 		}
 		// adPlayCount drives the ad spacing below: with ads enabled an ad shows on the 1st, 3rd,
@@ -1123,9 +1122,9 @@ public class uiManager : MonoBehaviour
 
 	public virtual void buyPoints(int bp)
 	{
-		oldAlltimeBP = ((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints;
+		oldAlltimeBP = gameControllerObject.GetComponent<gameController>().ballpoints;
 		allTimeBP = bp + oldAlltimeBP;
-		((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints = ((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints + bp;
+		gameControllerObject.GetComponent<gameController>().ballpoints = gameControllerObject.GetComponent<gameController>().ballpoints + bp;
 		updateBallPoints = true;
 	}
 
@@ -1140,7 +1139,7 @@ public class uiManager : MonoBehaviour
 
 	public virtual void hideGameOver()
 	{
-		((RandomShake)((Component)cameraObject).GetComponent(typeof(RandomShake))).disableBlur();
+		cameraObject.GetComponent<RandomShake>().disableBlur();
 		mainUI.Play("replayGame");
 		fglController.SendMessage("resetReward");
 	}
@@ -1160,12 +1159,12 @@ public class uiManager : MonoBehaviour
 				// the gain shows half of newBallPoints.
 				newBPvalues = (int)Mathf.Lerp(0, newBallPoints, bpTimer);
 				newATBPvalues = (int)Mathf.Lerp(oldAlltimeBP, allTimeBP, bpTimer);
-				ballPointsText.text = RuntimeServices.op_Addition("+", newBPvalues);
-				((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballPointsText.text = RuntimeServices.op_Addition(newATBPvalues, "<color=#FFFFFF90>BP</color>");
+				ballPointsText.text = "+" + newBPvalues;
+				gameControllerObject.GetComponent<gameController>().ballPointsText.text = newATBPvalues + "<color=#FFFFFF90>BP</color>";
 			}
 			else
 			{
-				((gameController)gameControllerObject.GetComponent(typeof(gameController))).setBallPoints();
+				gameControllerObject.GetComponent<gameController>().setBallPoints();
 				updateBallPoints = false;
 				bpTimer = 0f;
 				if (continue_bp)
@@ -1183,12 +1182,12 @@ public class uiManager : MonoBehaviour
 				// snaps exactly to targetPosition to remove rounding drift.
 				if (stageTimer <= 1f)
 				{
-					((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition = Vector3.Lerp(oldPosition, targetPosition, Mathf.SmoothStep(0f, 1f, stageTimer));
+					uiBlockTransform.GetComponent<Transform>().localPosition = Vector3.Lerp(oldPosition, targetPosition, Mathf.SmoothStep(0f, 1f, stageTimer));
 				}
 				else
 				{
 					changeStage = false;
-					((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition = targetPosition;
+					uiBlockTransform.GetComponent<Transform>().localPosition = targetPosition;
 					stageTimer = 0f;
 					// The page is saved only after the slide finishes, so changePage restores the
 					// last settled page.
@@ -1208,12 +1207,12 @@ public class uiManager : MonoBehaviour
 				stageTimer += Time.deltaTime / smoothTime;
 				if (stageTimer <= 1f)
 				{
-					((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition = Vector3.Lerp(oldPosition, targetPosition, Mathf.SmoothStep(0f, 1f, stageTimer));
+					uiBlockTransform.GetComponent<Transform>().localPosition = Vector3.Lerp(oldPosition, targetPosition, Mathf.SmoothStep(0f, 1f, stageTimer));
 				}
 				else
 				{
 					changeBallPage = false;
-					((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition = targetPosition;
+					uiBlockTransform.GetComponent<Transform>().localPosition = targetPosition;
 					stageTimer = 0f;
 					PlayerPrefs.SetInt("jgb_selected_ballpage", currentBallPage);
 					changeBallPageIcon();
@@ -1232,7 +1231,7 @@ public class uiManager : MonoBehaviour
 
 	public virtual void DetectSwipe()
 	{
-		if (((Array)Input.touches).Length <= 0)
+		if (Input.touches.Length <= 0)
 		{
 			if (Input.GetMouseButtonDown(0))
 			{
@@ -1256,19 +1255,19 @@ public class uiManager : MonoBehaviour
 						if (currentMenu == "stages" && (currentStage + 1) <= (maxStages - 1) && !changeStage)
 						{
 							currentStage++;
-							((stageUIcontroller)stageBtns[currentStage].GetComponent(typeof(stageUIcontroller))).updateScoreInfo();
+							stageBtns[currentStage].GetComponent<stageUIcontroller>().updateScoreInfo();
 							// Pages are 750 units apart; moving one page forward shifts the panel
 							// target 750 to the left.
 							targetPosition.x = targetPosition.x - 750f;
-							oldPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
+							oldPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
 							changeStage = true;
 						}
 						if (currentMenu == "balls" && (currentBallPage + 1) <= (maxBallPages - 1) && !changeBallPage)
 						{
 							currentBallPage++;
-							((stageUIcontroller)stageBtns[currentStage].GetComponent(typeof(stageUIcontroller))).updateScoreInfo();
+							stageBtns[currentStage].GetComponent<stageUIcontroller>().updateScoreInfo();
 							targetPosition.x = targetPosition.x - 750f;
-							oldPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
+							oldPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
 							changeBallPage = true;
 						}
 					}
@@ -1278,14 +1277,14 @@ public class uiManager : MonoBehaviour
 						{
 							currentStage--;
 							targetPosition.x = targetPosition.x + 750f;
-							oldPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
+							oldPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
 							changeStage = true;
 						}
 						if (currentMenu == "balls" && currentBallPage >= 1 && !changeBallPage)
 						{
 							currentBallPage--;
 							targetPosition.x = targetPosition.x + 750f;
-							oldPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
+							oldPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
 							changeBallPage = true;
 						}
 					}
@@ -1313,14 +1312,14 @@ public class uiManager : MonoBehaviour
 					{
 						currentStage++;
 						targetPosition.x = targetPosition.x - 750f;
-						oldPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
+						oldPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
 						changeStage = true;
 					}
 					if (currentMenu == "balls" && (currentBallPage + 1) <= (maxBallPages - 1) && !changeBallPage)
 					{
 						currentBallPage++;
 						targetPosition.x = targetPosition.x - 750f;
-						oldPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
+						oldPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
 						changeBallPage = true;
 					}
 				}
@@ -1330,14 +1329,14 @@ public class uiManager : MonoBehaviour
 					{
 						currentStage--;
 						targetPosition.x = targetPosition.x + 750f;
-						oldPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
+						oldPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
 						changeStage = true;
 					}
 					if (currentMenu == "balls" && currentBallPage >= 1 && !changeBallPage)
 					{
 						currentBallPage--;
 						targetPosition.x = targetPosition.x + 750f;
-						oldPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
+						oldPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
 						changeBallPage = true;
 					}
 				}
@@ -1350,7 +1349,7 @@ public class uiManager : MonoBehaviour
 		currentStage = nmb;
 		// Page n sits at x = -750 * n, e.g. page 2 at -1500.
 		targetPosition.x = -(currentStage * 750);
-		oldPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
+		oldPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
 		changeStage = true;
 	}
 
@@ -1358,7 +1357,7 @@ public class uiManager : MonoBehaviour
 	{
 		currentBallPage = nmb;
 		targetPosition.x = -(currentBallPage * 750);
-		oldPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
+		oldPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
 		changeBallPage = true;
 	}
 
@@ -1366,18 +1365,18 @@ public class uiManager : MonoBehaviour
 	{
 		currentStage = PlayerPrefs.GetInt("jgb_selected_stagepage");
 		uiBlockTransform = swipePanels[0];
-		Vector3 panelPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
+		Vector3 panelPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
 		// The panel is first set to x = 0 so the saved page offset is applied from a fixed origin,
 		// not added to wherever it was left.
 		panelPosition.x = 0f;
-		((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition = panelPosition;
-		panelPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
-		panelPosition.x = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition.x - currentStage * 750;
-		((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition = panelPosition;
+		uiBlockTransform.GetComponent<Transform>().localPosition = panelPosition;
+		panelPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
+		panelPosition.x = uiBlockTransform.GetComponent<Transform>().localPosition.x - currentStage * 750;
+		uiBlockTransform.GetComponent<Transform>().localPosition = panelPosition;
 		// targetPosition must match the restored position, because swipes step it by ±750 from
 		// here.
-		targetPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)uiStageContainers); x++)
+		targetPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
+		for (int x = 0; x < uiStageContainers.Length; x++)
 		{
 			uiStageContainers[x].SetActive(false);
 		}
@@ -1392,7 +1391,7 @@ public class uiManager : MonoBehaviour
 
 	public virtual void showAllStages()
 	{
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)uiStageContainers); x++)
+		for (int x = 0; x < uiStageContainers.Length; x++)
 		{
 			uiStageContainers[x].SetActive(true);
 		}
@@ -1403,21 +1402,21 @@ public class uiManager : MonoBehaviour
 		currentBallPage = PlayerPrefs.GetInt("jgb_selected_ballpage");
 		uiBlockTransform = swipePanels[1];
 		int x;
-		Vector3 panelPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
+		Vector3 panelPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
 		panelPosition.x = 0f;
-		((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition = panelPosition;
-		panelPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
-		panelPosition.x = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition.x - currentBallPage * 750;
-		((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition = panelPosition;
-		targetPosition = ((Transform)uiBlockTransform.GetComponent(typeof(Transform))).localPosition;
-		for (x = 0; x < UnityScript.Lang.Extensions.get_length((Array)uiBallContainers); x++)
+		uiBlockTransform.GetComponent<Transform>().localPosition = panelPosition;
+		panelPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
+		panelPosition.x = uiBlockTransform.GetComponent<Transform>().localPosition.x - currentBallPage * 750;
+		uiBlockTransform.GetComponent<Transform>().localPosition = panelPosition;
+		targetPosition = uiBlockTransform.GetComponent<Transform>().localPosition;
+		for (x = 0; x < uiBallContainers.Length; x++)
 		{
 			uiBallContainers[x].SetActive(false);
 		}
 		uiBallContainers[currentBallPage].SetActive(true);
 		changeBallPageIcon();
 		yield return new WaitForSeconds(1.2f);
-		for (x = 0; x < UnityScript.Lang.Extensions.get_length((Array)uiBallContainers); x++)
+		for (x = 0; x < uiBallContainers.Length; x++)
 		{
 			uiBallContainers[x].SetActive(true);
 		}
@@ -1428,7 +1427,7 @@ public class uiManager : MonoBehaviour
 		int x;
 		if (currentMenu == "stages")
 		{
-			for (x = 0; x < UnityScript.Lang.Extensions.get_length((Array)uiStageContainers); x++)
+			for (x = 0; x < uiStageContainers.Length; x++)
 			{
 				uiStageContainers[x].SetActive(false);
 			}
@@ -1436,7 +1435,7 @@ public class uiManager : MonoBehaviour
 		}
 		if (currentMenu == "balls")
 		{
-			for (x = 0; x < UnityScript.Lang.Extensions.get_length((Array)uiBallContainers); x++)
+			for (x = 0; x < uiBallContainers.Length; x++)
 			{
 				uiBallContainers[x].SetActive(false);
 			}
@@ -1446,60 +1445,60 @@ public class uiManager : MonoBehaviour
 
 	public virtual void changePageIcon()
 	{
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)pageIcons); x++)
+		for (int x = 0; x < pageIcons.Length; x++)
 		{
 			if (x == currentStage)
 			{
-				((Graphic)pageIcons[x]).color = new Color(1f, 1f, 1f, 1f);
+				pageIcons[x].color = new Color(1f, 1f, 1f, 1f);
 			}
 			else
 			{
-				((Graphic)pageIcons[x]).color = new Color(0f, 0f, 0f, 0.25f);
+				pageIcons[x].color = new Color(0f, 0f, 0f, 0.25f);
 			}
 		}
 	}
 
 	public virtual void changeBallPageIcon()
 	{
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)ballPageIcons); x++)
+		for (int x = 0; x < ballPageIcons.Length; x++)
 		{
 			if (x == currentBallPage)
 			{
-				((Graphic)ballPageIcons[x]).color = new Color(1f, 1f, 1f, 1f);
+				ballPageIcons[x].color = new Color(1f, 1f, 1f, 1f);
 			}
 			else
 			{
-				((Graphic)ballPageIcons[x]).color = new Color(0f, 0f, 0f, 0.25f);
+				ballPageIcons[x].color = new Color(0f, 0f, 0f, 0.25f);
 			}
 		}
 	}
 
 	public virtual void resetBallPoints()
 	{
-		oldAlltimeBP = ((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints;
+		oldAlltimeBP = gameControllerObject.GetComponent<gameController>().ballpoints;
 		allTimeBP = 0;
-		((gameController)gameControllerObject.GetComponent(typeof(gameController))).ballpoints = 0;
+		gameControllerObject.GetComponent<gameController>().ballpoints = 0;
 		updateBallPoints = true;
 		print("ballpoints reset");
 	}
 
 	public virtual void resetScores()
 	{
-		for (int x = 0; x < UnityScript.Lang.Extensions.get_length((Array)ballBtns); x++)
+		for (int x = 0; x < ballBtns.Length; x++)
 		{
-			((ballUIcontroller)ballBtns[x].GetComponent(typeof(ballUIcontroller))).locked = true;
-			PlayerPrefs.SetString(RuntimeServices.op_Addition("cb_unlocked_", ((ballUIcontroller)ballBtns[x].GetComponent(typeof(ballUIcontroller))).ballName), "locked");
-			((ballUIcontroller)ballBtns[x].GetComponent(typeof(ballUIcontroller))).setUnlockState();
+			ballBtns[x].GetComponent<ballUIcontroller>().locked = true;
+			PlayerPrefs.SetString("cb_unlocked_" + ballBtns[x].GetComponent<ballUIcontroller>().ballName, "locked");
+			ballBtns[x].GetComponent<ballUIcontroller>().setUnlockState();
 		}
 		PlayerPrefs.SetInt("jgb_stage1_highscore", 0);
 		// Stage 1's lock key is never written, matching Start, which reads locks only from index
 		// 1.
-		for (int x = 1; x < UnityScript.Lang.Extensions.get_length((Array)stageBtns); x++)
+		for (int x = 1; x < stageBtns.Length; x++)
 		{
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(RuntimeServices.op_Addition("jgb_stage", (x + 1)), "_highscore"), 0);
-			PlayerPrefs.SetString(RuntimeServices.op_Addition("jgb_locked_stage", (x + 1)), "locked");
-			((stageUIcontroller)stageBtns[x].GetComponent(typeof(stageUIcontroller))).locked = true;
-			((stageUIcontroller)stageBtns[x].GetComponent(typeof(stageUIcontroller))).setUnlockState();
+			PlayerPrefs.SetInt("jgb_stage" + (x + 1) + "_highscore", 0);
+			PlayerPrefs.SetString("jgb_locked_stage" + (x + 1), "locked");
+			stageBtns[x].GetComponent<stageUIcontroller>().locked = true;
+			stageBtns[x].GetComponent<stageUIcontroller>().setUnlockState();
 		}
 		PlayerPrefs.SetString("jgb_iap_ads_removed", "no");
 		adsEnabled = true;
@@ -1536,7 +1535,7 @@ public class uiManager : MonoBehaviour
 			PlayerPrefs.SetString("js_settings_audio", "on");
 			audioEnabled = "on";
 			audioBtn.SetActive(true);
-			((soundManager)sfx.GetComponent(typeof(soundManager))).playMusic();
+			sfx.GetComponent<soundManager>().playMusic();
 		}
 		else
 		{
@@ -1544,12 +1543,12 @@ public class uiManager : MonoBehaviour
 			if (audioEnabled == "off")
 			{
 				audioBtn.SetActive(false);
-				((soundManager)sfx.GetComponent(typeof(soundManager))).stopMusic();
+				sfx.GetComponent<soundManager>().stopMusic();
 			}
 			else
 			{
 				audioBtn.SetActive(true);
-				((soundManager)sfx.GetComponent(typeof(soundManager))).playMusic();
+				sfx.GetComponent<soundManager>().playMusic();
 			}
 		}
 		if (PlayerPrefs.GetString("js_settings_particles") == string.Empty)
@@ -1579,14 +1578,14 @@ public class uiManager : MonoBehaviour
 			audioBtn.SetActive(true);
 			audioEnabled = "on";
 			PlayerPrefs.SetString("js_settings_audio", "on");
-			((soundManager)sfx.GetComponent(typeof(soundManager))).playMusic();
+			sfx.GetComponent<soundManager>().playMusic();
 		}
 		else
 		{
 			audioBtn.SetActive(false);
 			audioEnabled = "off";
 			PlayerPrefs.SetString("js_settings_audio", "off");
-			((soundManager)sfx.GetComponent(typeof(soundManager))).stopMusic();
+			sfx.GetComponent<soundManager>().stopMusic();
 		}
 	}
 
@@ -1639,14 +1638,14 @@ public class uiManager : MonoBehaviour
 	public virtual void showPromoPopup()
 	{
 		promoPopup.SetActive(true);
-		((Animator)promoPopup.GetComponent(typeof(Animator))).Play("showStagePopup");
+		promoPopup.GetComponent<Animator>().Play("showStagePopup");
 		// The promo grants ad removal and 1500 points every time the popup is shown.
 		js_unlockPromo();
 	}
 
 	public virtual void hidePromoPopup()
 	{
-		((Animator)promoPopup.GetComponent(typeof(Animator))).Play("hideStagePopup");
+		promoPopup.GetComponent<Animator>().Play("hideStagePopup");
 		StartCoroutine(disablePromoPopup());
 	}
 
