@@ -21,8 +21,7 @@ public class RandomShake : UnityEngine.MonoBehaviour
 	
 	 public virtual void Update()
 	{
-		var z = true;
-		if(start_shake == z)
+		if(start_shake)
 		{
 			// Advances by deltaTime/duration, so it passes 1 after about `duration` seconds. At 60
 			// fps with duration 0.5 it gains about 0.033 per frame, about 30 frames.

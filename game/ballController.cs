@@ -138,8 +138,7 @@ public class ballController : UnityEngine.MonoBehaviour
 
 	public virtual void OnTriggerExit(UnityEngine.Collider other)
 	{
-		var z = true;
-		if(other.gameObject.tag == "enemy" && status == z)
+		if(other.gameObject.tag == "enemy" && status)
 		{
 			errorMC.Play("hideError");
 			status = false;

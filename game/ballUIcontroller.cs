@@ -72,8 +72,7 @@ public class ballUIcontroller : UnityEngine.MonoBehaviour
 	public virtual void setUnlockState()
 	{
 		// Exactly one of the two panels is active after this.
-		var x = true;
-		if(locked == x)
+		if(locked)
 		{
 			this.lockedInfo.SetActive(true);
 			this.activeInfo.SetActive(false);

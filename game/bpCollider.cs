@@ -56,7 +56,6 @@ public class bpCollider : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerEnter(UnityEngine.Collider collision)
 	{
-		var z = true;
 		if(collision.gameObject.tag == "Player")
 		{
 			
@@ -64,7 +63,7 @@ public class bpCollider : UnityEngine.MonoBehaviour
 			// ignored.
 			if(collision.GetType() != typeof(UnityEngine.BoxCollider))
 			{
-				if(spawned == z)
+				if(spawned)
 				{
 					StartCoroutine(removePoint());
 					// Cleared immediately so a second trigger during removal does not collect

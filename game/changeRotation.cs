@@ -23,8 +23,7 @@ public class changeRotation : UnityEngine.MonoBehaviour {
 	
 	 public virtual void Update()
 	{
-		var x = true;
-		if(enableRotation == x)
+		if(enableRotation)
 			GetComponent<UnityEngine.Transform>().rotation = objectRotation.rotation;
 	}
 }

@@ -160,10 +160,7 @@ public class iosHelper : MonoBehaviour, IStoreListener {
 
 	void OnApplicationPause(bool pauseStatus) {
 
-		bool pausing = pauseStatus;
-		pauseStatus = pausing;
-
-		if(pausing){
+		if(pauseStatus){
 			if (Everyplay.IsRecording()) {
 				Everyplay.PauseRecording();
 			}

@@ -64,13 +64,11 @@ public class levelManager : MonoBehaviour {
 	//---------------------------
 	public void hideObjects(){
 
-		bool activeBool = true;
-			
 		int x = 0;
 		for(x=0;x < enemyActive.Length; x++){
 			// A slot that was showing an enemy plays the spawn particle at that enemy's position
 			// as it disappears.
-			if(enemyActive[x] == activeBool){
+			if(enemyActive[x]){
 				spawnParticleObject.GetComponent<Transform>().position = enemyContainer[x].GetComponent<Transform>().position;
 				spawnParticle.Play();
 			}
@@ -78,7 +76,6 @@ public class levelManager : MonoBehaviour {
 			enemyContainer[x].SetActive(false);
 		}
 
-		x = 0;
 		for(x=0;x < pointActive.Length; x++){
 			pointActive[x] = false;
 			pointObjects[x].SetActive(false);
@@ -174,17 +171,16 @@ public class levelManager : MonoBehaviour {
 	//stop enemy spawn
 	//-------------------
 	public void stopSpawning(){
-		bool activeBool = true;
 		CancelInvoke("resetCooldown");
 		CancelInvoke("spawnEnemy");
 		CancelInvoke("spawnPoint");
 
 		int x = 0;
 		for(x=0;x < enemyActive.Length; x++){
-			if(enemyActive[x] == activeBool) enemyContainer[x].GetComponent<enemyController>().StopAnim();
+			if(enemyActive[x]) enemyContainer[x].GetComponent<enemyController>().StopAnim();
 		}
 		for(x=0;x < pointActive.Length; x++){
-			if(pointActive[x] == activeBool) StartCoroutine(pointObjectAnim[x].GetComponent<bpCollider>().hidePoint());
+			if(pointActive[x]) StartCoroutine(pointObjectAnim[x].GetComponent<bpCollider>().hidePoint());
 		}
 	}
 

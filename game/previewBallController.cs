@@ -21,11 +21,9 @@ public class previewBallController : MonoBehaviour {
 	}
 	
 	public void Update () {
-		bool activeBool = true;
-
 		// The space key is honoured only while the preview is active. Touch input below is not
 		// gated this way.
-		if(uiManager.previewBallActive == activeBool)if(Input.GetKeyDown("space")) jumpPlayer();
+		if(uiManager.previewBallActive)if(Input.GetKeyDown("space")) jumpPlayer();
 
 		if (Input.touchCount > 0) {
 			Touch touch = Input.GetTouch(0);

@@ -41,9 +41,7 @@ public class stageUIcontroller : MonoBehaviour {
 	}
 
 	public void setUnlockState(){
-		bool activeBool = true;
-		
-		if(locked == activeBool){
+		if(locked){
 			lockedInfo.SetActive(true);
 			activeInfo.SetActive(false);
 		}else{

@@ -21,9 +21,7 @@ public class sweepCollider : MonoBehaviour {
 	}
 
 	public void OnTriggerExit (Collider other) {
-		bool activeBool = true;
-
-		if(other.gameObject.tag == "enemy" && status == activeBool){
+		if(other.gameObject.tag == "enemy" && status){
 			mover.Play("move_down");
 			status = false;
 		}
