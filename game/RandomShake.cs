@@ -31,10 +31,10 @@ public class RandomShake : UnityEngine.MonoBehaviour
 				elapsed = elapsed + UnityEngine.Time.deltaTime;
 			 	var percentShaked = elapsed / duration;
 			 	// Keeps full strength for the first 75% of the shake, then fades linearly to 0. At
-			 	// 87.5% elapsed, y = 1 - clamp(0.5) = 0.5.
-			 	var y = 1.0f - UnityEngine.Mathf.Clamp(4 * percentShaked - 3,0,1.0f);
-			 	randomX = UnityEngine.Random.Range(-magnitude,magnitude)* y;
-			 	randomY = UnityEngine.Random.Range(-magnitude,magnitude)* y;
+			 	// 87.5% elapsed, damper = 1 - clamp(0.5) = 0.5.
+			 	var damper = 1.0f - UnityEngine.Mathf.Clamp(4 * percentShaked - 3,0,1.0f);
+			 	randomX = UnityEngine.Random.Range(-magnitude,magnitude)* damper;
+			 	randomY = UnityEngine.Random.Range(-magnitude,magnitude)* damper;
 			
 			 	// Only x and y are offset; z stays at the origin.
 			 	cameraTablet.position = (new UnityEngine.Vector3(originalTransform.x + randomX, originalTransform.y + randomY, originalTransform.z));

@@ -16,7 +16,7 @@ public class previewBallController : MonoBehaviour {
 	public GameObject sfx;
 
 	public void Start () {
-		startPosition = new Vector3(0,0,0);
+		startPosition = Vector3.zero;
 		resetPreviewBall();
 	}
 	

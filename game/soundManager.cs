@@ -73,7 +73,7 @@ public class soundManager : MonoBehaviour {
 	/// </summary>
 	public AudioSource PlayClipAt(AudioClip clip, string sname){//create sfx
 		GameObject tempGO = new GameObject("TempAudio");
-		tempGO.transform.position = new Vector3(0,0,0);
+		tempGO.transform.position = Vector3.zero;
 		AudioSource aSource = tempGO.AddComponent<AudioSource>();
 		aSource.clip = clip;
 		

@@ -811,7 +811,7 @@ public class uiManager : MonoBehaviour
 		else
 		{
 			// "game" deliberately does nothing, so Escape during play cannot leave the game.
-			if (!(currentMenu == "home"))
+			if (currentMenu != "home")
 			{
 				if (currentMenu == "game")
 				{
@@ -1623,9 +1623,9 @@ public class uiManager : MonoBehaviour
 		}
 	}
 
-	public virtual void openDaltaVoSite(string export_type)
+	public virtual void openDaltaVoSite(string action)
 	{
-		if (export_type == "reset")
+		if (action == "reset")
 		{
 			resetScores();
 		}
